@@ -1,0 +1,106 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StaticAdButtonController : MonoBehaviour
+{
+    public WatchAdBehaviour watchAdBehaviour;
+    public GameObject buttonContainer;
+    public Text coinsAmount;
+
+    private bool adsAreReady;
+    private PopupConfirmAdWatchController pcawc;
+
+    private IEnumerator Start()
+    {
+        while (!Singleton<InitializationManager>.Instance.IsReady())
+        {
+            yield return null;
+        }
+        // The confirm popup is fetched after initialization, because the PopupManager must be
+        // ready first.
+        pcawc = Singleton<PopupManager>.Instance.GetPopup("PopupConfirmAdWatch").GetComponent<PopupConfirmAdWatchController>();
+
+        Init();
+    }
+
+    public void Init()
+    {
+        Singleton<EggManager>.Instance.hasNextFreeSlot -= ShowAdButton;
+        Singleton<EggManager>.Instance.hasNextFreeSlot += ShowAdButton;
+
+        // This is not removed before adding, so each Init call adds one more subscription.
+        pcawc.OnFinishConfirmedAdWatch += InitCheck;
+
+        InitCheck();
+    }
+
+    private void AdsAreReady()
+    {
+        adsAreReady = true;
+    }
+
+    private void InitCheck()
+    {
+        StartCoroutine(CheckAdButtonShow());
+    }
+
+    private IEnumerator CheckAdButtonShow()
+    {
+
+        // Polls every 5 seconds until ads are ready; the first check comes only after the first
+        // wait.
+        while (!adsAreReady)
+        {
+            yield return new WaitForSeconds(5);
+            adsAreReady = Singleton<AdManager>.Instance.IsReady();
+
+            // The button only shows when there is a free slot.
+            if (adsAreReady && !string.IsNullOrEmpty(Singleton<PlayerManager>.Instance.GetFreeSlot()))
+            {
+                ShowAdButton();
+            }
+
+            buttonContainer.SetActive(false);
+        }
+    }
+
+    private void ShowAdButton(bool shouldShow)
+    {
+        // A false flag from EggManager together with ready ads shows the button; every other case
+        // hides it.
+        if(!shouldShow && adsAreReady)
+        {
+            ShowAdButton();
+        }
+        else
+        {
+            buttonContainer.SetActive(false);
+        }
+    }
+
+    private void ShowAdButton()
+    {
+        // The button is never shown before the tutorial is done.
+        if (!Singleton<PlayerManager>.Instance.IsTutorialDone()) return;
+
+        if (coinsAmount != null)
+        {
+            coinsAmount.text = Singleton<AdCoinsManager>.Instance.GetCoinsAmountPerToysOwned().ToString();
+        }
+
+        buttonContainer.SetActive(true);
+    }
+
+    public void ViewingStaticAdButtonAd()
+    {
+        // After an ad the flag is cleared, so polling starts again until the next ad is ready.
+        adsAreReady = false;
+        StartCoroutine(CheckAdButtonShow());
+    }
+
+    public void OnStaticAdButtonTap()
+    {
+        watchAdBehaviour.OpenConfirmationPopup(Singleton<AdCoinsManager>.Instance.GetCoinsAmountPerToysOwned());
+    }
+}
