@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The host: loads the game's scene, then reads typed commands until the input ends.
+///   tap PATH METHOD [ARG]   calls METHOD on the object's component (or SetActive on the object)
+///   wait SECONDS            runs the player loop
+///   show                    prints the screen
+///   scene NAME              loads the scene under that name
+/// </summary>
+public static class Program {
+    public static void Main(string[] args) {
+        Host.Build = GameScene.Build;
+        SceneManager.LoadScene("Main");
+        string line;
+        while ((line = Console.ReadLine()) != null) {
+            try {
+                Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            } catch (Exception e) {
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+            }
+        }
+    }
+
+    public static void Run(string[] words) {
+        if (words.Length == 0) return;
+        switch (words[0]) {
+            case "tap": Tap(Host.Find(words[1]) ?? throw new ArgumentException("no object " + words[1]), words[2], words.Skip(3).FirstOrDefault()); break;
+            case "wait": Host.Wait(float.Parse(words[1])); break;
+            case "show": Console.Write(Host.Screen()); break;
+            case "scene": SceneManager.LoadScene(words[1]); break;
+            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME"); break;
+        }
+    }
+
+    /// <summary>Calls a public method the way a Unity button's OnClick does.</summary>
+    public static void Tap(GameObject go, string method, string argument) {
+        foreach (object target in go.GetComponents<Component>().Append<object>(go)) {
+            MethodInfo m = target.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
+            if (m == null) continue;
+            m.Invoke(target, argument == null ? null : new[] { Convert.ChangeType(argument, m.GetParameters()[0].ParameterType) });
+            return;
+        }
+        throw new ArgumentException("no method " + method + " on " + go.name);
+    }
+}

@@ -1,0 +1,18 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Loads the example's scene with a save folder of its own, holding the given save.</summary>
+static class TestScene {
+    public static void Load(string playerJson = null) {
+        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        if (playerJson != null) File.WriteAllText(Path.Combine(Application.persistentDataPath, "player.json"), playerJson);
+        Host.Build = GameScene.Build;
+        SceneManager.LoadScene("Main");
+    }
+
+    public static T Get<T>(string path) => Host.Find(path).GetComponent<T>();
+}
