@@ -9,7 +9,19 @@ using UnityEngine.UI;
 /// their serialized fields, and the prefabs.
 /// </summary>
 public static class GameScene {
+    static GameObject popups;
+
     public static void Build() {
+        GameObject managers = Obj("Managers");
+        Add<InitializationManager>(managers);
+        Add<DAO>(managers);
+        Add<PlayerManager>(managers);
+        Add<LocalizationManager>(managers);
+        Add<TransitionSceneManager>(managers);
+        Add<AnalyticsManager>(managers);
+        GameObject clawbert = Obj("Clawbert");
+        Add<ClawbertSpeakBehaviour>(clawbert, "bubble", Label("Bubble", clawbert, "", false));
+
         GameObject canvas = Obj("Canvas");
         Add<RotateAllTheTime>(Obj("Spinner", canvas), "speed", 90f);
         Add<SpriteLifetime>(Obj("Sparkle", canvas), "lifetime", 1f);
@@ -21,6 +33,31 @@ public static class GameScene {
         GameObject music = Obj("MusicToggle", canvas);
         Add<ToggleChildGameObjectBehaviour>(music);
         Label("Check", music, "Music ON");
+        GameObject badge = Obj("SceneBadge", canvas);
+        Add<ToggleChildGameObjectBySceneBehaviour>(badge, "scenesOfInterest", new List<string> { "Main" });
+        Label("Badge", badge, "Main scene");
+        GameObject timer = Obj("Timer", canvas);
+        Add<TimerBehaviour>(timer, "countdownText", Label("Time", timer), "imageFiller", Add<Image>(Obj("Fill", timer)));
+        Add<SettingsController>(Obj("SettingsButton", canvas));
+        Add<ResetMachineButtonController>(Obj("ResetMachineButton", canvas), "popupName", "PopupResetMachine");
+        Add<BasePopupButtonController>(Obj("RateUsButton", canvas), "popupName", "PopupRateUs");
+        GameObject freeCoins = Obj("FreeCoins", canvas);
+        Add<TimerBehaviour>(freeCoins, "countdownText", Label("Countdown", freeCoins));
+        Add<ToyCoinsPrizeNotificationController>(freeCoins, "ToysWithPrizes", Label("Prize", freeCoins, "Free coins!", false));
+
+        popups = Obj("PopupManager");
+        Add<PopupManager>(popups);
+        Label("Title", Popup<PopupSettings>("PopupSettings").gameObject, "Settings");
+        Popup<PopupBaseController>("PopupResetMachine");
+        GameObject rateUs = Obj("PopupRateUs", popups, false);
+        Add<RateUsPopupController>(rateUs, "buttonAndroid", Obj("Android", rateUs), "buttonIOS", Obj("IOS", rateUs), "buttonAmazon", Obj("Amazon", rateUs));
+    }
+
+    /// <summary>A hidden popup under the PopupManager, with its overlay, panel and animations.</summary>
+    static T Popup<T>(string name, params object[] fields) where T : PopupBaseController, new() {
+        GameObject popup = Obj(name, popups, false);
+        Add<PopupAnimationsBehaviour>(popup, "_overlay", Add<CanvasGroup>(Obj("Overlay", popup), "alpha", 0.8f), "_panel", Obj("Panel", popup).transform);
+        return Add<T>(popup, fields);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, bool active = true) {
@@ -30,13 +67,17 @@ public static class GameScene {
         return go;
     }
 
-    /// <summary>Adds a component and sets its fields, as name/value pairs, private ones too.</summary>
+    /// <summary>Adds a component and sets its fields, as name/value pairs, private ones too.
+    /// A component given for a GameObject field stands for its object.</summary>
     public static T Add<T>(GameObject go, params object[] fields) where T : Component, new() {
         T c = go.AddComponent<T>();
         for (int i = 0; i < fields.Length; i += 2) {
             for (Type t = typeof(T); t != null; t = t.BaseType) {
                 FieldInfo f = t.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (f != null) { f.SetValue(c, fields[i + 1]); break; }
+                if (f != null) {
+                    f.SetValue(c, f.FieldType == typeof(GameObject) && fields[i + 1] is Component part ? part.gameObject : fields[i + 1]);
+                    break;
+                }
             }
         }
         return c;

@@ -11,9 +11,13 @@ using UnityEngine.SceneManagement;
 ///   wait SECONDS            runs the player loop
 ///   show                    prints the screen
 ///   scene NAME              loads the scene under that name
+///   installer NAME          sets the store that installed the app (com.amazon.venezia: Amazon)
+/// The first argument is the save folder.
 /// </summary>
 public static class Program {
     public static void Main(string[] args) {
+        Application.persistentDataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "save");
+        Directory.CreateDirectory(Application.persistentDataPath);
         Host.Build = GameScene.Build;
         SceneManager.LoadScene("Main");
         string line;
@@ -33,7 +37,8 @@ public static class Program {
             case "wait": Host.Wait(float.Parse(words[1])); break;
             case "show": Console.Write(Host.Screen()); break;
             case "scene": SceneManager.LoadScene(words[1]); break;
-            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME"); break;
+            case "installer": Application.installerName = words[1]; break;
+            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME, installer NAME"); break;
         }
     }
 

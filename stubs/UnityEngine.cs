@@ -70,8 +70,8 @@ namespace UnityEngine {
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        public T AddComponent<T>() where T : Component, new() {
-            var c = (T)Attach(new T());
+        public T AddComponent<T>() where T : Component {
+            var c = (T)Attach(Activator.CreateInstance<T>());
             Host.Wake(this);
             return c;
         }

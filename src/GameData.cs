@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public class GameData {
+    public List<Config> Config;
+    public Dictionary<string, string> Texts;
+    public PlayerData NewPlayer;
+}

@@ -1,0 +1,2 @@
+public class PopupSettings : PopupBaseController {
+}

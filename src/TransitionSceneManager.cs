@@ -1,0 +1,3 @@
+public class TransitionSceneManager : Singleton<TransitionSceneManager> {
+    public bool isTransitioning;
+}
