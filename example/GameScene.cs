@@ -19,6 +19,9 @@ public static class GameScene {
         Add<LocalizationManager>(managers);
         Add<TransitionSceneManager>(managers);
         Add<AnalyticsManager>(managers);
+        Add<AdManager>(managers);
+        Add<AdCoinsManager>(managers);
+        Add<EggManager>(managers);
         GameObject clawbert = Obj("Clawbert");
         Add<ClawbertSpeakBehaviour>(clawbert, "bubble", Label("Bubble", clawbert, "", false));
 
@@ -44,18 +47,35 @@ public static class GameScene {
         GameObject freeCoins = Obj("FreeCoins", canvas);
         Add<TimerBehaviour>(freeCoins, "countdownText", Label("Countdown", freeCoins));
         Add<ToyCoinsPrizeNotificationController>(freeCoins, "ToysWithPrizes", Label("Prize", freeCoins, "Free coins!", false));
+        Add<StoreButtonController>(Obj("StoreButton", canvas));
+        GameObject adButton = Obj("AdButton", canvas);
+        GameObject adContainer = Obj("Container", adButton, false);
+        Add<StaticAdButtonController>(adButton, "watchAdBehaviour", Add<WatchAdBehaviour>(adButton), "buttonContainer", adContainer, "coinsAmount", Label("Coins", adContainer));
 
         popups = Obj("PopupManager");
         Add<PopupManager>(popups);
         Label("Title", Popup<PopupSettings>("PopupSettings").gameObject, "Settings");
         Popup<PopupBaseController>("PopupResetMachine");
-        GameObject rateUs = Obj("PopupRateUs", popups, false);
+        PopupStoreController store = Popup<PopupStoreController>("PopupStore");
+        GameObject gemStore = Obj("GemStore", store.gameObject);
+        Set(store, "CoinContent", Obj("Coins", store.gameObject), "GemStore", gemStore, "GemContent", Obj("Gems", gemStore), "GemSpecialContent", Obj("Special", gemStore),
+            "ShowNoConnectionToInternet", Label("NoConnection", store.gameObject, "No connection", false), "FreeGems", Obj("FreeGems", store.gameObject));
+        PopupGetGemController getGem = Popup<PopupGetGemController>("PopupGetGem");
+        Set(getGem, "icon", Obj("Icon", getGem.gameObject).transform, "amount", Label("Amount", getGem.gameObject));
+        PopupConfirmAdWatchController confirmAd = Popup<PopupConfirmAdWatchController>("PopupConfirmAdWatch");
+        Set(confirmAd, "text", Label("Text", confirmAd.gameObject));
+        GameObject storeItem = Obj("StoreItem");
+        Add<StoreItemController>(storeItem, "amount", Label("Amount", storeItem), "price", Label("Price", storeItem));
+        Resources.Add(storeItem);
+        Resources.Add(Obj("CoinIcon"));
+        Resources.Add(Obj("GemIcon"));
+        GameObject rateUs = Obj("PopupRateUs", popups);
         Add<RateUsPopupController>(rateUs, "buttonAndroid", Obj("Android", rateUs), "buttonIOS", Obj("IOS", rateUs), "buttonAmazon", Obj("Amazon", rateUs));
     }
 
-    /// <summary>A hidden popup under the PopupManager, with its overlay, panel and animations.</summary>
-    static T Popup<T>(string name, params object[] fields) where T : PopupBaseController, new() {
-        GameObject popup = Obj(name, popups, false);
+    /// <summary>A popup under the PopupManager, with its overlay, panel and animations.</summary>
+    static T Popup<T>(string name, params object[] fields) where T : PopupBaseController {
+        GameObject popup = Obj(name, popups);
         Add<PopupAnimationsBehaviour>(popup, "_overlay", Add<CanvasGroup>(Obj("Overlay", popup), "alpha", 0.8f), "_panel", Obj("Panel", popup).transform);
         return Add<T>(popup, fields);
     }
@@ -69,10 +89,11 @@ public static class GameScene {
 
     /// <summary>Adds a component and sets its fields, as name/value pairs, private ones too.
     /// A component given for a GameObject field stands for its object.</summary>
-    public static T Add<T>(GameObject go, params object[] fields) where T : Component, new() {
-        T c = go.AddComponent<T>();
+    public static T Add<T>(GameObject go, params object[] fields) where T : Component => Set(go.AddComponent<T>(), fields);
+
+    public static T Set<T>(T c, params object[] fields) where T : Component {
         for (int i = 0; i < fields.Length; i += 2) {
-            for (Type t = typeof(T); t != null; t = t.BaseType) {
+            for (Type t = c.GetType(); t != null; t = t.BaseType) {
                 FieldInfo f = t.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (f != null) {
                     f.SetValue(c, f.FieldType == typeof(GameObject) && fields[i + 1] is Component part ? part.gameObject : fields[i + 1]);

@@ -12,6 +12,7 @@ using UnityEngine.SceneManagement;
 ///   show                    prints the screen
 ///   scene NAME              loads the scene under that name
 ///   installer NAME          sets the store that installed the app (com.amazon.venezia: Amazon)
+///   online true|false       sets the internet reachability
 /// The first argument is the save folder.
 /// </summary>
 public static class Program {
@@ -38,7 +39,8 @@ public static class Program {
             case "show": Console.Write(Host.Screen()); break;
             case "scene": SceneManager.LoadScene(words[1]); break;
             case "installer": Application.installerName = words[1]; break;
-            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME, installer NAME"); break;
+            case "online": Application.internetReachability = bool.Parse(words[1]) ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; break;
+            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME, installer NAME, online true|false"); break;
         }
     }
 

@@ -12,4 +12,5 @@ public class PlayerData {
     public string currentMachine;
     public Dictionary<string, int> currencies = new Dictionary<string, int>();
     public List<string> collectedToys = new List<string>();
+    public List<SlotData> slots = new List<SlotData>();
 }

@@ -47,6 +47,14 @@ public class PlayerManager : Singleton<PlayerManager> {
 
     public string GetCurrentMachine() => player.currentMachine;
 
+    /// <summary>
+    /// The name of the first hatching slot with no egg, or empty when each holds one.
+    /// </summary>
+    public string GetFreeSlot() {
+        int free = player.slots.FindIndex(s => string.IsNullOrEmpty(s.eggId));
+        return free < 0 ? "" : "Slot" + free;
+    }
+
     public int GetCoins() => GetCurrency(Currencies.COIN.ToString());
 
     public void SpendCoins(int coins) => AddCurrency(Currencies.COIN.ToString(), -coins);

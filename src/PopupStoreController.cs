@@ -23,13 +23,14 @@ public class PopupStoreController : PopupBaseController {
 
     /// <summary>
     /// Subscribes to connectivity changes only after initialization so the gem store follows online
-    /// state.
+    /// state, and to gem changes so a purchase shows the received gems.
     /// </summary>
     private IEnumerator Start() {
         while (!InitializationManager.Instance.IsReady()) {
             yield return null;
         }
         InitializationManager.Instance.OnGoingOnline += GoingOnline;
+        PlayerManager.Instance.OnChangePremiumCurrency += ShowGemReceivedPopup;
     }
 
     /// <summary>

@@ -55,21 +55,23 @@ public class StaticAdButtonController : MonoBehaviour
             yield return new WaitForSeconds(5);
             adsAreReady = Singleton<AdManager>.Instance.IsReady();
 
-            // The button only shows when there is a free slot.
+            // The button only shows when there is a free slot; otherwise it stays hidden.
             if (adsAreReady && !string.IsNullOrEmpty(Singleton<PlayerManager>.Instance.GetFreeSlot()))
             {
                 ShowAdButton();
             }
-
-            buttonContainer.SetActive(false);
+            else
+            {
+                buttonContainer.SetActive(false);
+            }
         }
     }
 
     private void ShowAdButton(bool shouldShow)
     {
-        // A false flag from EggManager together with ready ads shows the button; every other case
+        // A free slot from EggManager together with ready ads shows the button; every other case
         // hides it.
-        if(!shouldShow && adsAreReady)
+        if(shouldShow && adsAreReady)
         {
             ShowAdButton();
         }

@@ -221,8 +221,11 @@ namespace UnityEngine {
         public static string identifier = "com.example.game";
         public static string installerName = "com.android.vending";
         public static string persistentDataPath = ".";
+        public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
     }
+
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class JsonUtility {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
@@ -278,6 +281,7 @@ namespace UnityEngine {
             loading = false;
             roots.ToList().ForEach(Wake);
             lastFrame = DateTime.Now;
+            Wait(0.03f);
         }
 
         // Frames in real time until the seconds have passed, at least one.

@@ -24,7 +24,7 @@ public class AnimationTests {
     [Fact]
     public void TadaPopsInEachTimeItIsEnabled() {
         GameObject tada = Host.Find("Canvas/Tada");
-        Assert.Equal(0, tada.transform.localScale.x);
+        Assert.InRange(tada.transform.localScale.x, 0, 0.2f);
         Host.Wait(0.6f);
         Assert.Equal(1, tada.transform.localScale.x, 2);
         tada.SetActive(false);

@@ -79,7 +79,6 @@ public class CoreTests {
     [Fact]
     public void RateUsShowsTheStoreButtonAndMarksTheProfile() {
         Popup("PopupRateUs").ShowPopup();
-        Host.Wait(0.05f);
         Assert.True(Host.Find("PopupManager/PopupRateUs/Android").activeSelf);
         Assert.False(Host.Find("PopupManager/PopupRateUs/Amazon").activeSelf);
         TestScene.Get<RateUsPopupController>("PopupManager/PopupRateUs").RateUs();
@@ -90,8 +89,8 @@ public class CoreTests {
     [Fact]
     public void RateUsShowsTheAmazonButtonOnAmazon() {
         Application.installerName = "com.amazon.venezia";
+        SceneManager.LoadScene("Main");
         Popup("PopupRateUs").ShowPopup();
-        Host.Wait(0.05f);
         Assert.Contains("amazon", Util.GetStoreUrl());
         Application.installerName = "com.android.vending";
         Assert.True(Host.Find("PopupManager/PopupRateUs/Amazon").activeSelf);
