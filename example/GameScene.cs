@@ -22,6 +22,8 @@ public static class GameScene {
         Add<AdManager>(managers);
         Add<AdCoinsManager>(managers);
         Add<EggManager>(managers);
+        Add<MachineManager>(managers);
+        Add<DailyTaskManager>(managers);
         GameObject clawbert = Obj("Clawbert");
         Add<ClawbertSpeakBehaviour>(clawbert, "bubble", Label("Bubble", clawbert, "", false));
 
@@ -51,6 +53,14 @@ public static class GameScene {
         GameObject adButton = Obj("AdButton", canvas);
         GameObject adContainer = Obj("Container", adButton, false);
         Add<StaticAdButtonController>(adButton, "watchAdBehaviour", Add<WatchAdBehaviour>(adButton), "buttonContainer", adContainer, "coinsAmount", Label("Coins", adContainer));
+        GameObject puzzleButton = Obj("PuzzleButton", canvas);
+        Add<PuzzleButtonController>(puzzleButton, "enabled", Obj("Enabled", puzzleButton), "disabled", Obj("Disabled", puzzleButton),
+            "button", Add<Button>(puzzleButton), "notifyController", Add<NotifyController>(Obj("Notify", puzzleButton)));
+        GameObject toasts = Obj("Toasts", canvas);
+        Add<ToastTaskProgressController>(toasts, "floatingNotifyTasksBehaviour", Toast<FloatingNotifyTasksBehaviour>("TaskToast", toasts),
+            "floatingNotifyWorldsBehaviour", Toast<FloatingNotifyWorldsBehaviour>("WorldToast", toasts));
+        GameObject worldSelect = Obj("WorldSelectUI", Obj("CanvasBottom"));
+        Add<WorldSelectMachineController>(worldSelect, "lockedIcon", Obj("Locked", worldSelect));
 
         popups = Obj("PopupManager");
         Add<PopupManager>(popups);
@@ -64,6 +74,24 @@ public static class GameScene {
         Set(getGem, "icon", Obj("Icon", getGem.gameObject).transform, "amount", Label("Amount", getGem.gameObject));
         PopupConfirmAdWatchController confirmAd = Popup<PopupConfirmAdWatchController>("PopupConfirmAdWatch");
         Set(confirmAd, "text", Label("Text", confirmAd.gameObject));
+        PopupWorldLockedController worldLocked = Popup<PopupWorldLockedController>("PopupWorldLocked");
+        GameObject buy = Obj("Buy", worldLocked.gameObject);
+        Text buyText = Label("BuyText", buy);
+        Set(worldLocked, "description", Label("Description", worldLocked.gameObject), "gotchaButton", Obj("Gotcha", worldLocked.gameObject), "buyWithGemsButton", buy,
+            "buyButtonText", buyText, "notEnoughGemsController", Add<NotEnoughCoinsTextTinting>(buyText.gameObject));
+        PopupPuzzleGalleryController gallery = Popup<PopupPuzzleGalleryController>("PopupPuzzleGallery");
+        Set(gallery, "pieces", Label("Pieces", gallery.gameObject));
+        for (int page = 1; page <= 2; page++) {
+            GameObject pageButton = Obj("Page" + page, gallery.gameObject);
+            Add<PuzzlePageButtonController>(pageButton, "pageNum", page, "newContent", Label("New", pageButton, "new", false));
+        }
+        Popup<PopupBaseController>("PopupCollectEgg");
+        PopupUnlockedBoostsController boosts = Popup<PopupUnlockedBoostsController>("PopupUnlockedBoosts");
+        GameObject icons = Obj("Icons", boosts.gameObject);
+        Obj("BOOST_TIME", icons);
+        Obj("BOOST_HALF", icons);
+        Set(boosts, "boostIcons", icons.transform, "title", Label("Title", boosts.gameObject), "description", Label("Description", boosts.gameObject),
+            "amountOfFreeBoosts", Label("Amount", boosts.gameObject));
         GameObject storeItem = Obj("StoreItem");
         Add<StoreItemController>(storeItem, "amount", Label("Amount", storeItem), "price", Label("Price", storeItem));
         Resources.Add(storeItem);
@@ -71,6 +99,13 @@ public static class GameScene {
         Resources.Add(Obj("GemIcon"));
         GameObject rateUs = Obj("PopupRateUs", popups);
         Add<RateUsPopupController>(rateUs, "buttonAndroid", Obj("Android", rateUs), "buttonIOS", Obj("IOS", rateUs), "buttonAmazon", Obj("Amazon", rateUs));
+    }
+
+    /// <summary>A hidden toast that a swipe dismisses.</summary>
+    static T Toast<T>(string name, GameObject parent) where T : FloatingNotifyBehaviour {
+        GameObject toast = Obj(name, parent, false);
+        Add<SwipeDetectorController>(toast);
+        return Add<T>(toast, "text", Label("Text", toast));
     }
 
     /// <summary>A popup under the PopupManager, with its overlay, panel and animations.</summary>

@@ -13,6 +13,7 @@ using UnityEngine.SceneManagement;
 ///   scene NAME              loads the scene under that name
 ///   installer NAME          sets the store that installed the app (com.amazon.venezia: Amazon)
 ///   online true|false       sets the internet reachability
+///   swipe DX DY             presses the pointer, moves it by DX, DY and releases it
 /// The first argument is the save folder.
 /// </summary>
 public static class Program {
@@ -39,8 +40,14 @@ public static class Program {
             case "show": Console.Write(Host.Screen()); break;
             case "scene": SceneManager.LoadScene(words[1]); break;
             case "installer": Application.installerName = words[1]; break;
+            case "swipe":
+                Input.Press(Vector3.zero, false);
+                Host.Wait(0);
+                Input.Press(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0), true);
+                Host.Wait(0);
+                break;
             case "online": Application.internetReachability = bool.Parse(words[1]) ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; break;
-            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME, installer NAME, online true|false"); break;
+            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME, installer NAME, online true|false, swipe DX DY"); break;
         }
     }
 

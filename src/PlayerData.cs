@@ -13,4 +13,9 @@ public class PlayerData {
     public Dictionary<string, int> currencies = new Dictionary<string, int>();
     public List<string> collectedToys = new List<string>();
     public List<SlotData> slots = new List<SlotData>();
+    public List<string> unlockedMachines = new List<string>();
+    public List<string> unlockables = new List<string>();
+    public List<string> puzzlePieces = new List<string>();
+    public List<string> seenPuzzlePieces = new List<string>();
+    public Dictionary<string, int> dailyTasks = new Dictionary<string, int>();
 }

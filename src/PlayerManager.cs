@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +13,11 @@ public class PlayerManager : Singleton<PlayerManager> {
 
     public PlayerData player;
     public event Action<int, int, bool> OnChangePremiumCurrency;
+    public event Action<string> OnNewToyUnlockedInMachine;
+    public event Action<string, int> OnNewPuzzlePieceGranted;
+    public event Action<string, int> OnPuzzlePieceMarkedAsSeen;
+    public event Action<string> OnDailyTaskIncreased;
+    public event Action<string> OnCompletedDailyTask;
 
     private string SavePath => Path.Combine(Application.persistentDataPath, "player.json");
 
@@ -45,7 +51,75 @@ public class PlayerManager : Singleton<PlayerManager> {
 
     public List<string> GetcollectedToys() => player.collectedToys;
 
+    public List<string> GetcollectedToys(string machineId) => player.collectedToys.FindAll(toy => ContentData.GetMachineForContent(toy)?.id == machineId);
+
     public string GetCurrentMachine() => player.currentMachine;
+
+    public bool IsMachineUnlocked(string machineId) => player.unlockedMachines.Contains(machineId);
+
+    public void MarkUnlockedMachine(string machineId) {
+        player.unlockedMachines.Add(machineId);
+        SavePlayer();
+    }
+
+    public bool IsUnlocked(string id) => player.unlockables.Contains(id);
+
+    public void SetUnlockable(string id) {
+        player.unlockables.Add(id);
+        SavePlayer();
+    }
+
+    /// <summary>
+    /// Records a collected toy: tells its machine, grants the next piece of that machine's current
+    /// puzzle, and has the locked machines report their unlock progress.
+    /// </summary>
+    public void CollectToy(string toyId) {
+        player.collectedToys.Add(toyId);
+        string machineId = ContentData.GetMachineForContent(toyId).id;
+        PuzzleConfig puzzle = CurrentPuzzle(machineId);
+        int piece = puzzle == null ? 0 : GetGrantedPuzzlePiecesAmount(puzzle.id);
+        bool granted = puzzle != null && piece < puzzle.pieces;
+        if (granted) player.puzzlePieces.Add(puzzle.id + ":" + piece);
+        SavePlayer();
+        OnNewToyUnlockedInMachine?.Invoke(machineId);
+        if (granted) OnNewPuzzlePieceGranted?.Invoke(puzzle.id, piece);
+        MachineManager.Instance.ReportUnlockProgress();
+    }
+
+    public string GetCurrentPuzzleId() => CurrentPuzzle(GetCurrentMachine())?.id;
+
+    /// <summary>
+    /// The machine's first puzzle with pieces still to grant, else its last one.
+    /// </summary>
+    private PuzzleConfig CurrentPuzzle(string machineId) {
+        List<PuzzleConfig> puzzles = DAO.Instance.data.Puzzles.FindAll(p => p.machineId == machineId);
+        return puzzles.Find(p => GetGrantedPuzzlePiecesAmount(p.id) < p.pieces) ?? puzzles.LastOrDefault();
+    }
+
+    public int GetGrantedPuzzlePiecesAmount(string puzzleId) => player.puzzlePieces.Count(piece => piece.StartsWith(puzzleId + ":"));
+
+    public bool AreAnyUnseenPuzzlePieceInPuzzle(string puzzleId) =>
+        player.puzzlePieces.Exists(piece => piece.StartsWith(puzzleId + ":") && !player.seenPuzzlePieces.Contains(piece));
+
+    public void MarkPuzzlePieceAsSeen(string puzzleId, int index) {
+        if (!player.seenPuzzlePieces.Contains(puzzleId + ":" + index)) player.seenPuzzlePieces.Add(puzzleId + ":" + index);
+        SavePlayer();
+        OnPuzzlePieceMarkedAsSeen?.Invoke(puzzleId, index);
+    }
+
+    /// <summary>
+    /// Advances each unfinished task of the type; a task tells its completion once, on reaching its goal.
+    /// </summary>
+    public void IncreaseDailyTaskWithType(string type, int amount) {
+        foreach (Task task in DAO.Instance.data.Tasks.FindAll(t => t.type == type && TaskProgress(t.id) < t.goal)) {
+            player.dailyTasks[task.id] = TaskProgress(task.id) + amount;
+            SavePlayer();
+            OnDailyTaskIncreased?.Invoke(task.id);
+            if (TaskProgress(task.id) >= task.goal) OnCompletedDailyTask?.Invoke(task.id);
+        }
+    }
+
+    private int TaskProgress(string taskId) => player.dailyTasks.TryGetValue(taskId, out int progress) ? progress : 0;
 
     /// <summary>
     /// The name of the first hatching slot with no egg, or empty when each holds one.

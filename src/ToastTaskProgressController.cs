@@ -15,7 +15,7 @@ public class ToastTaskProgressController : MonoBehaviour {
 
     private bool showingAToast = false;
     private Queue<string> tasksToShow = new Queue<string>();
-    private Queue<string> machinesProgressToShow = new Queue<string>();
+    private Queue<(string machineId, int ownedToys, int totalNeededToys)> machinesProgressToShow = new Queue<(string, int, int)>();
 
     private IEnumerator Start() {
         while (!InitializationManager.Instance.IsReady()) {
@@ -59,7 +59,7 @@ public class ToastTaskProgressController : MonoBehaviour {
             return;
         }
 
-        machinesProgressToShow.Enqueue(machineId);
+        machinesProgressToShow.Enqueue((machineId, ownedToys, totalNeededToys));
 
         // A new coroutine starts only if no toast is showing; one that is already running keeps
         // draining the queue.
@@ -96,10 +96,10 @@ public class ToastTaskProgressController : MonoBehaviour {
         }
 
         showingAToast = true;
-        string machineID = machinesProgressToShow.Dequeue();
-        // The displayed numbers come from this call's arguments, not from the dequeued id, so
-        // every queued world toast repeats the first event's values.
-        floatingNotifyWorldsBehaviour.Init(machineId, ownedToys, totalNeededToys);
+        var progress = machinesProgressToShow.Dequeue();
+        // The displayed machine and numbers come from the dequeued event, so each queued world
+        // toast shows its own values.
+        floatingNotifyWorldsBehaviour.Init(progress.machineId, progress.ownedToys, progress.totalNeededToys);
         floatingNotifyWorldsBehaviour.gameObject.SetActive(true);
 
         yield return new WaitForSeconds(0.15f);
@@ -134,11 +134,10 @@ public class ToastTaskProgressController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only the tasks toast's active state is checked, so an open worlds toast alone does not count
-    /// as showing.
+    /// Either toast's active state counts, so queued toasts wait for the one on screen.
     /// </summary>
     private bool IsToastShowing() {
-        return showingAToast && this.floatingNotifyTasksBehaviour.gameObject.activeSelf;
+        return showingAToast && (this.floatingNotifyTasksBehaviour.gameObject.activeSelf || this.floatingNotifyWorldsBehaviour.gameObject.activeSelf);
     }
 
     /// <summary>

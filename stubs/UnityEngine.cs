@@ -256,6 +256,22 @@ namespace UnityEngine {
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 
+    // The pointer, driven by the host: a press and a release are each seen for one frame.
+    public static class Input {
+        public static Vector3 mousePosition;
+        static bool down, up;
+
+        public static bool GetMouseButtonDown(int button) => down;
+        public static bool GetMouseButtonUp(int button) => up;
+
+        public static void Press(Vector3 at, bool release) {
+            mousePosition = at;
+            if (release) up = true; else down = true;
+        }
+
+        internal static void EndFrame() => down = up = false;
+    }
+
     public class Animator : Behaviour { }
 
     public class CanvasGroup : Component {
@@ -310,6 +326,7 @@ namespace UnityEngine {
                 }
             }
             DG.Tweening.DOTween.Update(dt);
+            Input.EndFrame();
             foreach (var p in pending.ToList().Where(p => p.at <= Time.time)) {
                 pending.Remove(p);
                 if (p.obj is GameObject go) Kill(go); else p.obj.destroyed = true;

@@ -1,0 +1,3 @@
+public class DailyTaskManager : Singleton<DailyTaskManager> {
+    public Task GetTaskById(string id) => DAO.Instance.data.Tasks.Find(task => task.id == id);
+}

@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+public class ItemsData {
+    public List<Toy> Toy;
+}

@@ -1,0 +1,6 @@
+public class Machine {
+    public string id;
+    public string machineName;
+    public int toysToUnlockAmount;
+    public int gemsUnlockAmount;
+}

@@ -1,0 +1,4 @@
+public class Toy {
+    public string id;
+    public string machineId;
+}
