@@ -24,6 +24,7 @@ public static class GameScene {
         Add<EggManager>(managers);
         Add<MachineManager>(managers);
         Add<DailyTaskManager>(managers);
+        Add<GameController>(Obj("GameController"));
         GameObject clawbert = Obj("Clawbert");
         Add<ClawbertSpeakBehaviour>(clawbert, "bubble", Label("Bubble", clawbert, "", false));
 
@@ -44,7 +45,8 @@ public static class GameScene {
         GameObject timer = Obj("Timer", canvas);
         Add<TimerBehaviour>(timer, "countdownText", Label("Time", timer), "imageFiller", Add<Image>(Obj("Fill", timer)));
         Add<SettingsController>(Obj("SettingsButton", canvas));
-        Add<ResetMachineButtonController>(Obj("ResetMachineButton", canvas), "popupName", "PopupResetMachine");
+        GameObject resetButton = Obj("ResetMachineButton", canvas);
+        Add<ResetMachineButtonController>(resetButton, "popupName", "PopupResetMachine");
         Add<BasePopupButtonController>(Obj("RateUsButton", canvas), "popupName", "PopupRateUs");
         GameObject freeCoins = Obj("FreeCoins", canvas);
         Add<TimerBehaviour>(freeCoins, "countdownText", Label("Countdown", freeCoins));
@@ -61,6 +63,13 @@ public static class GameScene {
             "floatingNotifyWorldsBehaviour", Toast<FloatingNotifyWorldsBehaviour>("WorldToast", toasts));
         GameObject worldSelect = Obj("WorldSelectUI", Obj("CanvasBottom"));
         Add<WorldSelectMachineController>(worldSelect, "lockedIcon", Obj("Locked", worldSelect));
+        GameObject reset = Obj("ResetMachineTimer", canvas);
+        GameObject resetTimer = Obj("Timer", reset);
+        Add<ResetMachineTimerController>(reset, "timerBehaviour", Add<TimerBehaviour>(resetTimer, "countdownText", Label("Time", resetTimer)),
+            "noMoreContentAnimator", Add<Animator>(Obj("NoMoreContent", reset), "enabled", false), "tapMeIndicator", Add<Image>(Obj("TapMe", reset)),
+            "resetButtons", new List<Button> { Add<Button>(resetButton) }, "contentCanvas", Obj("Content", reset).transform,
+            "tutorialObjectContainer", Obj("TutorialArrow", reset, false), "normalTextContainer", Obj("NormalText", reset), "freeTextContainer", Obj("FreeText", reset, false),
+            "TimerLabel", Add<LocalizeMe>(Label("Label", reset).gameObject, "key", "main_scene_reset_machine_timer_label"));
 
         popups = Obj("PopupManager");
         Add<PopupManager>(popups);
@@ -86,6 +95,7 @@ public static class GameScene {
             Add<PuzzlePageButtonController>(pageButton, "pageNum", page, "newContent", Label("New", pageButton, "new", false));
         }
         Popup<PopupBaseController>("PopupCollectEgg");
+        Label("Story", Popup<PopupTutorialController>("PopupTutorial").gameObject, "A machine full of eggs!");
         PopupUnlockedBoostsController boosts = Popup<PopupUnlockedBoostsController>("PopupUnlockedBoosts");
         GameObject icons = Obj("Icons", boosts.gameObject);
         Obj("BOOST_TIME", icons);

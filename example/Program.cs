@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Entitas;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -14,6 +15,7 @@ using UnityEngine.SceneManagement;
 ///   installer NAME          sets the store that installed the app (com.amazon.venezia: Amazon)
 ///   online true|false       sets the internet reachability
 ///   swipe DX DY             presses the pointer, moves it by DX, DY and releases it
+///   take                    the claw takes an item out of the machine, and its content moves
 /// The first argument is the save folder.
 /// </summary>
 public static class Program {
@@ -46,8 +48,12 @@ public static class Program {
                 Input.Press(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0), true);
                 Host.Wait(0);
                 break;
+            case "take":
+                ItemsHelper.GetItems().FirstOrDefault()?.Destroy();
+                Contexts.sharedInstance.game.CreateEntity().IsMovingPhase(true);
+                break;
             case "online": Application.internetReachability = bool.Parse(words[1]) ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; break;
-            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME, installer NAME, online true|false, swipe DX DY"); break;
+            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME, installer NAME, online true|false, swipe DX DY, take"); break;
         }
     }
 

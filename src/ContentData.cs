@@ -1,3 +1,6 @@
 public static class ContentData {
-    public static Machine GetMachineForContent(string id) => MachineManager.Instance.GetMachine(DAO.Instance.data.Items.Toy.Find(toy => toy.id == id)?.machineId);
+    public static Machine GetMachineForContent(string id) {
+        ItemsData items = DAO.Instance.data.Items;
+        return MachineManager.Instance.GetMachine(items.Toy.Find(toy => toy.id == id)?.machineId ?? items.Egg.Find(egg => egg.id == id)?.machineId);
+    }
 }

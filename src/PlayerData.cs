@@ -18,4 +18,6 @@ public class PlayerData {
     public List<string> puzzlePieces = new List<string>();
     public List<string> seenPuzzlePieces = new List<string>();
     public Dictionary<string, int> dailyTasks = new Dictionary<string, int>();
+    public Dictionary<string, DateTime> machineResetTimes = new Dictionary<string, DateTime>();
+    public int machineResets;
 }

@@ -9,6 +9,7 @@ using UnityEngine;
 /// defaults when there is none) and saved after each change.
 /// </summary>
 public class PlayerManager : Singleton<PlayerManager> {
+    public const int TUTORIAL_MACHINE_CLEANED_STEP = 6;
     public const int TUTORIAL_DONE_STEP = 7;
 
     public PlayerData player;
@@ -41,6 +42,26 @@ public class PlayerManager : Singleton<PlayerManager> {
     }
 
     public bool IsTutorialDone() => player.tutorialStep >= TUTORIAL_DONE_STEP;
+
+    public bool IsTutorialReadyForMachineCleaned() => player.tutorialStep == TUTORIAL_MACHINE_CLEANED_STEP;
+
+    /// <summary>
+    /// The machine's next reset; one interval ahead when it has none yet.
+    /// </summary>
+    public DateTime GetTImeToResetMachine(string machineId) {
+        if (!player.machineResetTimes.ContainsKey(machineId)) SetNextReset(machineId);
+        return player.machineResetTimes[machineId];
+    }
+
+    public void AddMachineResets() {
+        player.machineResets++;
+        SetNextReset(GetCurrentMachine());
+    }
+
+    private void SetNextReset(string machineId) {
+        player.machineResetTimes[machineId] = DateTime.Now.AddSeconds(int.Parse(Config.GetConfig("machine_reset_interval_seconds").value));
+        SavePlayer();
+    }
 
     public void MarkProfileThatRatedUs() {
         player.ratedUs = true;

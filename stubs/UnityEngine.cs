@@ -163,7 +163,6 @@ namespace UnityEngine {
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public Quaternion localRotation => Quaternion.Euler(localEulerAngles);
-        public Vector3 eulerAngles => localEulerAngles;
         public void Rotate(Vector3 eulers) => localEulerAngles += eulers;
 
         public void SetParent(Transform p, bool worldPositionStays = true) {

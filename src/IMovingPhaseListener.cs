@@ -1,0 +1,3 @@
+public interface IMovingPhaseListener {
+    void MovingPhase();
+}

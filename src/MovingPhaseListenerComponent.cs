@@ -1,0 +1,5 @@
+using Entitas;
+
+public class MovingPhaseListenerComponent : IComponent {
+    public IMovingPhaseListener value;
+}

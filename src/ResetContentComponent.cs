@@ -1,0 +1,4 @@
+using Entitas;
+
+public class ResetContentComponent : IComponent {
+}
