@@ -10,6 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class GameScene {
     static GameObject popups;
+    static readonly string[] boostIds = { "BOOST_TIME", "BOOST_HALF" };
 
     public static void Build() {
         GameObject managers = Obj("Managers");
@@ -28,7 +29,18 @@ public static class GameScene {
         GameObject clawbert = Obj("Clawbert");
         Add<ClawbertSpeakBehaviour>(clawbert, "bubble", Label("Bubble", clawbert, "", false));
 
+        GameObject eggItem = Obj("EggItem");
+        ItemController item = Add<ItemController>(eggItem, "boostIcons", BoostIcons(eggItem));
+        Set(item, "timerBehaviour", Add<TimerBehaviour>(eggItem, "countdownText", Label("Time", eggItem)));
+        Resources.Add(eggItem);
+        GameObject arrow = Obj("TutorialArrow");
+        Resources.Add(arrow);
+
         GameObject canvas = Obj("Canvas");
+        GameObject slots = Obj("Slots", canvas);
+        for (int slot = 0; slot < 2; slot++) {
+            Add<SlotButtonController>(Obj("Slot" + slot, slots), "slotIndex", slot, "itemPrefab", eggItem);
+        }
         Add<RotateAllTheTime>(Obj("Spinner", canvas), "speed", 90f);
         Add<SpriteLifetime>(Obj("Sparkle", canvas), "lifetime", 1f);
         Add<TadaAnimationBehaviour>(Obj("Tada", canvas), "tadaDuration", 0.5f);
@@ -97,11 +109,21 @@ public static class GameScene {
         Popup<PopupBaseController>("PopupCollectEgg");
         Label("Story", Popup<PopupTutorialController>("PopupTutorial").gameObject, "A machine full of eggs!");
         PopupUnlockedBoostsController boosts = Popup<PopupUnlockedBoostsController>("PopupUnlockedBoosts");
-        GameObject icons = Obj("Icons", boosts.gameObject);
-        Obj("BOOST_TIME", icons);
-        Obj("BOOST_HALF", icons);
-        Set(boosts, "boostIcons", icons.transform, "title", Label("Title", boosts.gameObject), "description", Label("Description", boosts.gameObject),
+        Set(boosts, "boostIcons", BoostIcons(boosts.gameObject), "title", Label("Title", boosts.gameObject), "description", Label("Description", boosts.gameObject),
             "amountOfFreeBoosts", Label("Amount", boosts.gameObject));
+        PopupSpeedUpEggHatchingController speedUp = Popup<PopupSpeedUpEggHatchingController>("PopupSpeedUpEggHatching");
+        GameObject pay = Obj("Pay", speedUp.gameObject);
+        Text price = Label("Price", pay);
+        GameObject boostButtons = Obj("BoostButtons", speedUp.gameObject);
+        foreach (string boost in boostIds) {
+            GameObject button = Obj(boost, boostButtons);
+            Add<Button>(button);
+            Add<BoostController>(button, "boostName", boost);
+        }
+        Set(speedUp, "title", Label("Title", speedUp.gameObject, "Hatch now"), "description", Label("Description", speedUp.gameObject), "eggTransform", Obj("Egg", speedUp.gameObject).transform,
+            "pab", speedUp.GetComponent<PopupAnimationsBehaviour>(), "itemPrefab", eggItem, "payWithCoinsButton", Add<Button>(pay), "priceText", price,
+            "coinCostTextTinter", Add<NotEnoughCoinsTextTinting>(price.gameObject), "tutorialArrow", arrow, "tutorialArrowContent", Obj("ArrowContent", speedUp.gameObject).transform,
+            "BoostButtons", boostButtons, "NoEgg", Obj("NoEgg", speedUp.gameObject, false));
         GameObject storeItem = Obj("StoreItem");
         Add<StoreItemController>(storeItem, "amount", Label("Amount", storeItem), "price", Label("Price", storeItem));
         Resources.Add(storeItem);
@@ -109,6 +131,15 @@ public static class GameScene {
         Resources.Add(Obj("GemIcon"));
         GameObject rateUs = Obj("PopupRateUs", popups);
         Add<RateUsPopupController>(rateUs, "buttonAndroid", Obj("Android", rateUs), "buttonIOS", Obj("IOS", rateUs), "buttonAmazon", Obj("Amazon", rateUs));
+    }
+
+    /// <summary>An icon for each boost, named by its id, hidden.</summary>
+    static Transform BoostIcons(GameObject parent) {
+        GameObject icons = Obj("Boosts", parent);
+        foreach (string boost in boostIds) {
+            Obj(boost, icons, false);
+        }
+        return icons.transform;
     }
 
     /// <summary>A hidden toast that a swipe dismisses.</summary>

@@ -53,7 +53,7 @@ public static class Program {
                 Contexts.sharedInstance.game.CreateEntity().IsMovingPhase(true);
                 break;
             case "online": Application.internetReachability = bool.Parse(words[1]) ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; break;
-            default: Console.WriteLine("commands: tap PATH METHOD [ARG], wait SECONDS, show, scene NAME, installer NAME, online true|false, swipe DX DY, take"); break;
+            default: Console.WriteLine("unknown command: " + words[0]); break;
         }
     }
 

@@ -7,6 +7,7 @@ public class GameData {
     public List<PuzzleConfig> Puzzles;
     public List<Task> Tasks;
     public List<Boost> Boosts;
+    public List<EggTime> EggTimes;
     public List<IAP> IAP;
     public Dictionary<string, string> Texts;
     public PlayerData NewPlayer;

@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// The player's data: read from the save folder at start-up (a new player from the data's
-/// defaults when there is none) and saved after each change.
+/// defaults when there is none; the data's hatching slots at least) and saved after each change.
 /// </summary>
 public class PlayerManager : Singleton<PlayerManager> {
     public const int TUTORIAL_MACHINE_CLEANED_STEP = 6;
@@ -24,6 +24,7 @@ public class PlayerManager : Singleton<PlayerManager> {
 
     public void LoadPlayer() {
         player = JsonUtility.FromJson<PlayerData>(File.Exists(SavePath) ? File.ReadAllText(SavePath) : JsonUtility.ToJson(DAO.Instance.data.NewPlayer));
+        while (player.slots.Count < DAO.Instance.data.NewPlayer.slots.Count) player.slots.Add(new SlotData());
     }
 
     public void SavePlayer() => File.WriteAllText(SavePath, JsonUtility.ToJson(player));
@@ -149,6 +150,17 @@ public class PlayerManager : Singleton<PlayerManager> {
         int free = player.slots.FindIndex(s => string.IsNullOrEmpty(s.eggId));
         return free < 0 ? "" : "Slot" + free;
     }
+
+    /// <summary>
+    /// The fraction of the hatching time still left in the slot, from 0 to 1.
+    /// </summary>
+    public float PercentageTimeLeft(int slotIndex, float time) => Mathf.Clamp01((float)(player.slots[slotIndex].hatchEnd - DateTime.Now).TotalSeconds / time);
+
+    /// <summary>
+    /// The unlocked boosts that the player holds and has not applied in the slot yet.
+    /// </summary>
+    public List<string> GetBoostForSlot(int slotIndex) =>
+        Boost.GetAllBoosts().Where(b => IsUnlocked(b.id) && GetCurrency(b.currencyName) > 0 && !player.slots[slotIndex].boosts.Contains(b.id)).Select(b => b.id).ToList();
 
     public int GetCoins() => GetCurrency(Currencies.COIN.ToString());
 

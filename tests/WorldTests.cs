@@ -97,7 +97,7 @@ public class WorldTests {
         Host.Wait(0.3f);
         Assert.True(boosts.IsVisible());
         Assert.Equal("Hourglass", TestScene.Get<Text>("PopupManager/PopupUnlockedBoosts/Title").text);
-        Assert.True(Host.Find("PopupManager/PopupUnlockedBoosts/Icons/BOOST_TIME").activeSelf);
+        Assert.True(Host.Find("PopupManager/PopupUnlockedBoosts/Boosts/BOOST_TIME").activeSelf);
         Assert.True(PlayerManager.Instance.HasEnoughCurrency("BOOST_TIME", 2));
         boosts.HidePopup();
         Host.Wait(0.3f);

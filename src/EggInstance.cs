@@ -1,0 +1,5 @@
+public class EggInstance {
+    public Egg eggDefinition;
+    public EggTime eggTimeDefinition;
+    public int slotIndex;
+}

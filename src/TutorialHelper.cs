@@ -1,0 +1,3 @@
+public static class TutorialHelper {
+    public static bool IsTutorialDone() => PlayerManager.Instance.IsTutorialDone();
+}
