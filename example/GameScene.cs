@@ -85,6 +85,7 @@ public static class GameScene {
 
         popups = Obj("PopupManager");
         Add<PopupManager>(popups);
+        Add<GooglePlayController>(Obj("GooglePlayController"));
         Label("Title", Popup<PopupSettings>("PopupSettings").gameObject, "Settings");
         Popup<PopupBaseController>("PopupResetMachine");
         PopupStoreController store = Popup<PopupStoreController>("PopupStore");
@@ -124,6 +125,9 @@ public static class GameScene {
             "pab", speedUp.GetComponent<PopupAnimationsBehaviour>(), "itemPrefab", eggItem, "payWithCoinsButton", Add<Button>(pay), "priceText", price,
             "coinCostTextTinter", Add<NotEnoughCoinsTextTinting>(price.gameObject), "tutorialArrow", arrow, "tutorialArrowContent", Obj("ArrowContent", speedUp.gameObject).transform,
             "BoostButtons", boostButtons, "NoEgg", Obj("NoEgg", speedUp.gameObject, false));
+        PopupOnlineSavedData onlineSavedData = Popup<PopupOnlineSavedData>("PopupOnlineSavedData");
+        Set(onlineSavedData, "text", Label("Text", onlineSavedData.gameObject));
+        Label("Text", Popup<PopupConflictingDataOnSaveConfirmController>("PopupConflictingDataOnSaveConfirm").gameObject, "The cloud save is yours now.");
         GameObject storeItem = Obj("StoreItem");
         Add<StoreItemController>(storeItem, "amount", Label("Amount", storeItem), "price", Label("Price", storeItem));
         Resources.Add(storeItem);

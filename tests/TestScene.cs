@@ -5,11 +5,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Loads the example's scene with a save folder of its own, holding the given save.</summary>
+/// <summary>Loads the example's scene with a save folder of its own, holding the given saves.</summary>
 static class TestScene {
-    public static void Load(string playerJson = null) {
+    public static void Load(string playerJson = null, string cloudJson = null) {
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         if (playerJson != null) File.WriteAllText(Path.Combine(Application.persistentDataPath, "player.json"), playerJson);
+        if (cloudJson != null) File.WriteAllText(Path.Combine(Application.persistentDataPath, "cloud.json"), cloudJson);
         Host.Build = GameScene.Build;
         SceneManager.LoadScene("Main");
     }

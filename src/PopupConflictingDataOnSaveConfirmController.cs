@@ -1,0 +1,2 @@
+public class PopupConflictingDataOnSaveConfirmController : PopupBaseController {
+}
