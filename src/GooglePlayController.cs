@@ -12,8 +12,9 @@ public class GooglePlayController : MonoBehaviour {
             yield return null;
         }
         PlayGamesPlatform.Instance.Authenticate(signedIn => {
+            if (!signedIn) return;
             string saved = PlayGamesPlatform.Instance.ReadSavedGame();
-            PlayerData cloud = signedIn && saved != "" ? JsonUtility.FromJson<PlayerData>(saved) : null;
+            PlayerData cloud = saved != "" ? JsonUtility.FromJson<PlayerData>(saved) : null;
             if (cloud == null || JsonUtility.ToJson(cloud) == JsonUtility.ToJson(PlayerManager.Instance.player)) {
                 ContinueWihtCheckForProgress();
                 return;
