@@ -101,7 +101,7 @@ public class PlayerManager : Singleton<PlayerManager> {
         PuzzleConfig puzzle = CurrentPuzzle(machineId);
         int piece = puzzle == null ? 0 : GetGrantedPuzzlePiecesAmount(puzzle.id);
         bool granted = puzzle != null && piece < puzzle.pieces;
-        if (granted) player.puzzlePieces.Add(puzzle.id + ":" + piece);
+        if (granted) player.puzzlePieces.Add(PieceKey(puzzle.id, piece));
         SavePlayer();
         OnNewToyUnlockedInMachine?.Invoke(machineId);
         if (granted) OnNewPuzzlePieceGranted?.Invoke(puzzle.id, piece);
@@ -118,16 +118,23 @@ public class PlayerManager : Singleton<PlayerManager> {
         return puzzles.Find(p => GetGrantedPuzzlePiecesAmount(p.id) < p.pieces) ?? puzzles.LastOrDefault();
     }
 
-    public int GetGrantedPuzzlePiecesAmount(string puzzleId) => player.puzzlePieces.Count(piece => piece.StartsWith(puzzleId + ":"));
+    /// <summary>
+    /// Pieces are granted in order, so a puzzle's granted pieces are its indexes from 0.
+    /// </summary>
+    public int GetGrantedPuzzlePiecesAmount(string puzzleId) => player.puzzlePieces.Count(piece => piece.StartsWith(PieceKey(puzzleId, "")));
 
     public bool AreAnyUnseenPuzzlePieceInPuzzle(string puzzleId) =>
-        player.puzzlePieces.Exists(piece => piece.StartsWith(puzzleId + ":") && !player.seenPuzzlePieces.Contains(piece));
+        Enumerable.Range(0, GetGrantedPuzzlePiecesAmount(puzzleId)).Any(index => !player.seenPuzzlePieces.Contains(PieceKey(puzzleId, index)));
 
     public void MarkPuzzlePieceAsSeen(string puzzleId, int index) {
-        if (!player.seenPuzzlePieces.Contains(puzzleId + ":" + index)) player.seenPuzzlePieces.Add(puzzleId + ":" + index);
-        SavePlayer();
+        if (!player.seenPuzzlePieces.Contains(PieceKey(puzzleId, index))) {
+            player.seenPuzzlePieces.Add(PieceKey(puzzleId, index));
+            SavePlayer();
+        }
         OnPuzzlePieceMarkedAsSeen?.Invoke(puzzleId, index);
     }
+
+    private static string PieceKey(string puzzleId, object index) => puzzleId + ":" + index;
 
     /// <summary>
     /// Advances each unfinished task of the type; a task tells its completion once, on reaching its goal.

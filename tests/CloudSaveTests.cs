@@ -25,13 +25,13 @@ public class CloudSaveTests {
         Assert.Equal(5, PlayerManager.Instance.GetcollectedToys().Count);
         PlayerManager.Instance.LoadPlayer();
         Assert.Equal(5, PlayerManager.Instance.GetcollectedToys().Count);
-        Assert.True(PopupManager.Instance.GetPopup("PopupConflictingDataOnSaveConfirm").GetComponent<PopupBaseController>().IsVisible());
+        Assert.True(TestScene.Popup("PopupConflictingDataOnSaveConfirm").IsVisible());
     }
 
     [Fact]
     public void EqualSavesOpenNoPopup() {
         TestScene.Load(Local);
         SceneManager.LoadScene("Main");
-        Assert.False(PopupManager.Instance.GetPopup("PopupOnlineSavedData").GetComponent<PopupBaseController>().IsVisible());
+        Assert.False(TestScene.Popup("PopupOnlineSavedData").IsVisible());
     }
 }

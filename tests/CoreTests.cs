@@ -8,8 +8,6 @@ using Xunit;
 public class CoreTests {
     public CoreTests() => TestScene.Load("{\"currentMachine\":\"MACHINE_1\",\"currencies\":{\"GEM\":5},\"collectedToys\":[\"TOY_1\"],\"nextFreeCoins\":\"" + DateTime.Now.AddSeconds(1.2).ToString("o") + "\"}");
 
-    static PopupBaseController Popup(string name) => PopupManager.Instance.GetPopup(name).GetComponent<PopupBaseController>();
-
     [Fact]
     public void SceneToggledChildFollowsTheActiveScene() {
         Host.Wait(0.05f);
@@ -21,7 +19,7 @@ public class CoreTests {
 
     [Fact]
     public void PopupFadesAndGrowsInThenShrinksOutAndTells() {
-        PopupBaseController settings = Popup("PopupSettings");
+        PopupBaseController settings = TestScene.Popup("PopupSettings");
         bool? told = null;
         Action<bool, GameObject> listener = (shown, popup) => told = shown;
         PopupBaseController.OnPopupToggling += listener;
@@ -68,21 +66,21 @@ public class CoreTests {
     public void ButtonsOpenAndCloseTheirPopups() {
         Host.Wait(0.05f);
         TestScene.Get<SettingsController>("Canvas/SettingsButton").OpenSettings();
-        Assert.True(Popup("PopupSettings").IsVisible());
+        Assert.True(TestScene.Popup("PopupSettings").IsVisible());
         TestScene.Get<SettingsController>("Canvas/SettingsButton").OpenSettings();
-        Assert.False(Popup("PopupSettings").IsVisible());
+        Assert.False(TestScene.Popup("PopupSettings").IsVisible());
         TestScene.Get<ResetMachineButtonController>("Canvas/ResetMachineButton").OnButtonTap();
-        Assert.True(Popup("PopupResetMachine").IsVisible());
+        Assert.True(TestScene.Popup("PopupResetMachine").IsVisible());
         Assert.Equal(1, PopupManager.Instance.GetOpenPopupsAmount());
     }
 
     [Fact]
     public void RateUsShowsTheStoreButtonAndMarksTheProfile() {
-        Popup("PopupRateUs").ShowPopup();
+        TestScene.Popup("PopupRateUs").ShowPopup();
         Assert.True(Host.Find("PopupManager/PopupRateUs/Android").activeSelf);
         Assert.False(Host.Find("PopupManager/PopupRateUs/Amazon").activeSelf);
         TestScene.Get<RateUsPopupController>("PopupManager/PopupRateUs").RateUs();
-        Assert.False(Popup("PopupRateUs").IsVisible());
+        Assert.False(TestScene.Popup("PopupRateUs").IsVisible());
         Assert.Contains("\"ratedUs\":true", File.ReadAllText(Path.Combine(Application.persistentDataPath, "player.json")));
     }
 
@@ -90,7 +88,7 @@ public class CoreTests {
     public void RateUsShowsTheAmazonButtonOnAmazon() {
         Application.installerName = "com.amazon.venezia";
         SceneManager.LoadScene("Main");
-        Popup("PopupRateUs").ShowPopup();
+        TestScene.Popup("PopupRateUs").ShowPopup();
         Assert.Contains("amazon", Util.GetStoreUrl());
         Application.installerName = "com.android.vending";
         Assert.True(Host.Find("PopupManager/PopupRateUs/Amazon").activeSelf);

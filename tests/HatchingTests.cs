@@ -49,7 +49,7 @@ public class HatchingTests {
         TestScene.Get<SlotButtonController>("Canvas/Slots/Slot0").OnSlotTap();
         Popup.OnOpenWithCoinsTap();
         Assert.Equal(5, PlayerManager.Instance.GetCoins());
-        Assert.True(PopupManager.Instance.GetPopup("PopupStore").GetComponent<PopupBaseController>().IsVisible());
+        Assert.True(TestScene.Popup("PopupStore").IsVisible());
     }
 
     [Fact]

@@ -6,16 +6,14 @@ using Xunit;
 public class StoreTests {
     const string Player = "{\"tutorialStep\":7,\"currentMachine\":\"MACHINE_1\",\"currencies\":{\"GEM\":7},\"collectedToys\":[\"TOY_1\"],\"slots\":[{\"eggId\":\"EGG_COMMON\"},{}]}";
 
-    static PopupBaseController Popup(string name) => PopupManager.Instance.GetPopup(name).GetComponent<PopupBaseController>();
-
     [Fact]
     public void StoreButtonOpensTheStoreWithTheCoinItems() {
         TestScene.Load(Player);
         TestScene.Get<StoreButtonController>("Canvas/StoreButton").OnStoreButtonTap();
-        Assert.True(Popup("PopupStore").IsVisible());
+        Assert.True(TestScene.Popup("PopupStore").IsVisible());
         Assert.Equal("100 COIN", TestScene.Get<Text>("PopupManager/PopupStore/Coins/StoreItem/Amount").text);
         TestScene.Get<PopupStoreController>("PopupManager/PopupStore").OpenOfferWallPopUp();
-        Assert.False(Popup("PopupStore").IsVisible());
+        Assert.False(TestScene.Popup("PopupStore").IsVisible());
     }
 
     [Fact]
@@ -51,7 +49,7 @@ public class StoreTests {
         gemItem.Buy();
         UnityPurchasing.answerPaid = false;
         Assert.True(PlayerManager.Instance.HasEnoughCurrency("GEM", 52));
-        Assert.True(Popup("PopupGetGem").IsVisible());
+        Assert.True(TestScene.Popup("PopupGetGem").IsVisible());
         Assert.Equal("50", TestScene.Get<Text>("PopupManager/PopupGetGem/Amount").text);
         Assert.Equal("GemIcon", Host.Find("PopupManager/PopupGetGem/Icon").transform.GetChild(0).name);
     }
@@ -63,10 +61,10 @@ public class StoreTests {
         Assert.True(Host.Find("Canvas/AdButton/Container").activeSelf);
         Assert.Equal("12", TestScene.Get<Text>("Canvas/AdButton/Container/Coins").text);
         TestScene.Get<StaticAdButtonController>("Canvas/AdButton").OnStaticAdButtonTap();
-        Assert.True(Popup("PopupConfirmAdWatch").IsVisible());
+        Assert.True(TestScene.Popup("PopupConfirmAdWatch").IsVisible());
         TestScene.Get<PopupConfirmAdWatchController>("PopupManager/PopupConfirmAdWatch").Confirm();
         Assert.Equal(12, PlayerManager.Instance.GetCoins());
-        Assert.False(Popup("PopupConfirmAdWatch").IsVisible());
+        Assert.False(TestScene.Popup("PopupConfirmAdWatch").IsVisible());
     }
 
     [Fact]

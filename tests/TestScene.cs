@@ -16,4 +16,6 @@ static class TestScene {
     }
 
     public static T Get<T>(string path) => Host.Find(path).GetComponent<T>();
+
+    public static PopupBaseController Popup(string name) => PopupManager.Instance.GetPopup(name).GetComponent<PopupBaseController>();
 }

@@ -8,8 +8,6 @@ public class WorldTests {
 
     public WorldTests() => TestScene.Load(Player);
 
-    static bool Visible(string popup) => PopupManager.Instance.GetPopup(popup).GetComponent<PopupBaseController>().IsVisible();
-
     [Fact]
     public void LockedWorldIsBoughtWithGemsOrSendsToTheStore() {
         var popup = TestScene.Get<PopupWorldLockedController>("PopupManager/PopupWorldLocked");
@@ -23,7 +21,7 @@ public class WorldTests {
         Assert.False(popup.IsVisible());
         popup.Init("MACHINE_2");
         popup.UnlockWorld();
-        Assert.True(Visible("PopupStore"));
+        Assert.True(TestScene.Popup("PopupStore").IsVisible());
     }
 
     [Fact]
@@ -38,12 +36,12 @@ public class WorldTests {
         var button = TestScene.Get<PuzzleButtonController>("Canvas/PuzzleButton");
         Assert.False(TestScene.Get<Button>("Canvas/PuzzleButton").enabled);
         button.OpenPopup();
-        Assert.False(Visible("PopupPuzzleGallery"));
+        Assert.False(TestScene.Popup("PopupPuzzleGallery").IsVisible());
         PlayerManager.Instance.CollectToy("TOY_3");
         Assert.True(TestScene.Get<Button>("Canvas/PuzzleButton").enabled);
         Assert.True(Host.Find("Canvas/PuzzleButton/Enabled").activeSelf);
         button.OpenPopup();
-        Assert.True(Visible("PopupPuzzleGallery"));
+        Assert.True(TestScene.Popup("PopupPuzzleGallery").IsVisible());
         Assert.Equal("Puzzle 1: 1 of 2 pieces", TestScene.Get<Text>("PopupManager/PopupPuzzleGallery/Pieces").text);
         Assert.False(Host.Find("Canvas/PuzzleButton/Notify").activeSelf);
     }
@@ -75,13 +73,13 @@ public class WorldTests {
     public void TaskToastWaitsForPopupsAndTheTaskCompletesOnce() {
         var completed = new List<string>();
         PlayerManager.Instance.OnCompletedDailyTask += completed.Add;
-        PopupManager.Instance.GetPopup("PopupCollectEgg").GetComponent<PopupBaseController>().ShowPopup();
+        TestScene.Popup("PopupCollectEgg").ShowPopup();
         PlayerManager.Instance.IncreaseDailyTaskWithType("CLEAR_MACHINE", 1);
         PlayerManager.Instance.IncreaseDailyTaskWithType("CLEAR_MACHINE", 1);
         Assert.Equal(new[] { "TASK_CLEAR" }, completed);
         Host.Wait(0.3f);
         Assert.False(Host.Find("Canvas/Toasts/TaskToast").activeSelf);
-        PopupManager.Instance.GetPopup("PopupCollectEgg").GetComponent<PopupBaseController>().HidePopup();
+        TestScene.Popup("PopupCollectEgg").HidePopup();
         Host.Wait(0.5f);
         Assert.Equal("Empty the machine", TestScene.Get<Text>("Canvas/Toasts/TaskToast/Text").text);
     }
@@ -90,7 +88,7 @@ public class WorldTests {
     public void EachReachedBoostIsGivenAndShownOnceInTurn() {
         PlayerManager.Instance.CollectToy("TOY_3");
         PlayerManager.Instance.CollectToy("TOY_4");
-        var collectEgg = PopupManager.Instance.GetPopup("PopupCollectEgg").GetComponent<PopupBaseController>();
+        var collectEgg = TestScene.Popup("PopupCollectEgg");
         var boosts = TestScene.Get<PopupUnlockedBoostsController>("PopupManager/PopupUnlockedBoosts");
         collectEgg.ShowPopup();
         collectEgg.HidePopup();
