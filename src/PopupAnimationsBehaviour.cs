@@ -9,6 +9,7 @@ public class PopupAnimationsBehaviour : MonoBehaviour
     [SerializeField] private RectTransform _panel;
 
     private float originalAlpha;
+    private Tween hideTween;
 
 
     private void Awake()
@@ -23,6 +24,8 @@ public class PopupAnimationsBehaviour : MonoBehaviour
         // The object must be active before tweening starts, otherwise the fade and scale would run
         // on a hidden panel.
         gameObject.SetActive(true);
+        // A hide still running is killed, so it cannot deactivate the popup shown again.
+        hideTween?.Kill();
         _overlay.alpha = 0f;
         DOTween.To(() => this._overlay.alpha, x => this._overlay.alpha = x, originalAlpha, 0.1f);
 
@@ -35,7 +38,7 @@ public class PopupAnimationsBehaviour : MonoBehaviour
         DOTween.To(() => this._overlay.alpha, x => this._overlay.alpha = x, 0f, 0.1f);
         // Deactivation and the controller callback wait for the shrink to finish, so the close
         // animation is seen in full.
-        _panel.DOScale(Vector3.zero, 0.15f).SetEase(Ease.InBack).OnComplete(() => DeactivatePopup(pbc));
+        hideTween = _panel.DOScale(Vector3.zero, 0.15f).SetEase(Ease.InBack).OnComplete(() => DeactivatePopup(pbc));
     }
 
     private void DeactivatePopup(PopupBaseController pbc)

@@ -57,6 +57,7 @@ public class PopupSpeedUpEggHatchingController : PopupBaseController {
     /// </summary>
     public void Show(SlotButtonController sbc) {
         eggInstance         = null;
+        itemController      = null;
         this.sbc            = sbc;
         parentSlot          = sbc.name;
         

@@ -65,8 +65,9 @@ public class PopupUnlockedBoostsController : PopupBaseController {
                 });
             }
 
-            // Only the first action runs now; the rest run one by one as this popup closes below.
-            if (queue != null && queue.Count > 0) {
+            // Actions run now until one shows its boost; the rest run one by one as this popup
+            // closes below.
+            while (queue != null && queue.Count > 0 && !IsVisible()) {
                 queue[0]();
                 queue.RemoveAt(0);
             }
@@ -74,7 +75,7 @@ public class PopupUnlockedBoostsController : PopupBaseController {
 
         if (!isShowing && gameObject.name == "PopupUnlockedBoosts") {
             //If the popup was closed and another popup is in queue show it
-            if (queue != null && queue.Count > 0) {
+            while (queue != null && queue.Count > 0 && !IsVisible()) {
                 queue[0]();
                 queue.RemoveAt(0);
             }

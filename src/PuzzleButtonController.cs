@@ -75,7 +75,7 @@ public class PuzzleButtonController : MonoBehaviour {
         }
     }
 
-    private void OnDisable() {
+    private void OnDestroy() {
         if (PlayerManager.Instance != null) {
             PlayerManager.Instance.OnNewToyUnlockedInMachine -= PlayerManager_Instance_OnNewToyUnlockedInMachine;
         }

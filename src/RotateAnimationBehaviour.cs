@@ -10,30 +10,28 @@ public class RotateAnimationBehaviour : MonoBehaviour
     private Sequence infiniteSequence;
 
     /// <summary>
-    /// The sequence is built once and reused, but the four rotations are appended again each time
-    /// the object is enabled.
+    /// Each enable kills the previous sequence and builds a new one, as a started or killed
+    /// sequence takes no more rotations.
     /// </summary>
     private void OnEnable()
     {
-        if(infiniteSequence == null)
-        {
-            infiniteSequence = DOTween.Sequence();
-            infiniteSequence.SetLoops(-1);
-        }
+        infiniteSequence?.Kill();
+        infiniteSequence = DOTween.Sequence();
+        infiniteSequence.SetLoops(-1);
 
         // In Unity a negative Z rotation turns clockwise.
         float rotationMultiplier = clockwise ? -90f : 90f;
 
         var firstRotation = objectToRotate.transform.DOLocalRotate(
-              new Vector3(0, 0, transform.localRotation.z + rotationMultiplier),
+              new Vector3(0, 0, objectToRotate.transform.localEulerAngles.z + rotationMultiplier),
               rotationDuration)
             .SetEase(Ease.InOutElastic);
         var secondRotation = objectToRotate.transform.DOLocalRotate(
-                    new Vector3(0, 0, transform.localRotation.z + rotationMultiplier * 2),
+                    new Vector3(0, 0, objectToRotate.transform.localEulerAngles.z + rotationMultiplier * 2),
                     rotationDuration)
                 .SetEase(Ease.InOutElastic);
         var thirdRotation = objectToRotate.transform.DOLocalRotate(
-                    new Vector3(0, 0, transform.localRotation.z + rotationMultiplier * 3),
+                    new Vector3(0, 0, objectToRotate.transform.localEulerAngles.z + rotationMultiplier * 3),
                     rotationDuration)
                 .SetEase(Ease.InOutElastic);
         // The last step returns to zero, so each loop ends where it started.
@@ -63,7 +61,8 @@ public class RotateAnimationBehaviour : MonoBehaviour
     {
         if(infiniteSequence != null)
         {
-            // A killed sequence stays non-null, so StartRotation cannot play it again after this.
+            // A killed sequence stays non-null, so StartRotation cannot play it again until the
+            // object is enabled again.
             infiniteSequence.Kill();
         }
     }

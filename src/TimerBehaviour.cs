@@ -22,6 +22,7 @@ public class TimerBehaviour : MonoBehaviour
     private float totalTimeInSeconds;
 
     private MonoBehaviour coroutineHolder;
+    private Coroutine countdown;
 
     public delegate void TimerReachedZeroHandler();
     public event TimerReachedZeroHandler OnTimerReachedZero;
@@ -56,6 +57,12 @@ public class TimerBehaviour : MonoBehaviour
         this.whenShouldItFinish = whenShouldItFinish;
         this.totalTimeInSeconds = totalTimeInSeconds;
 
+        // A restart stops the running countdown first, so the zero event fires once.
+        if(countdown != null && coroutineHolder != null)
+        {
+            coroutineHolder.StopCoroutine(countdown);
+        }
+
         if(_coroutineHolder == null)
         {
             // With no holder given, the coroutine runs on the first MonoBehaviour on this object.
@@ -65,8 +72,7 @@ public class TimerBehaviour : MonoBehaviour
         {
             coroutineHolder = _coroutineHolder.GetComponent<MonoBehaviour>();
         }
-        // Each call starts a new coroutine without stopping any earlier one.
-        coroutineHolder.StartCoroutine(ManageCountdown());
+        countdown = coroutineHolder.StartCoroutine(ManageCountdown());
     }
 
     public void StopTimer()

@@ -141,10 +141,10 @@ public class ToastTaskProgressController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stopping coroutines here leaves showingAToast as it was; queued entries stay until the next
-    /// event.
+    /// The handlers stay while the object is disabled, as Start subscribes them only once.
+    /// Stopping coroutines here leaves showingAToast as it was.
     /// </summary>
-    private void OnDisable() {
+    private void OnDestroy() {
         StopAllCoroutines();
 
         if (PlayerManager.Instance != null) {

@@ -46,9 +46,8 @@ public class ToggleChildGameObjectBehaviour : MonoBehaviour
             return false;
         }
 
-        // Toggle flips the cached flag, not the target, so SetActive calls made elsewhere are not
-        // seen.
-        isActive = !isActive;
+        // Toggle flips the target's own state, so SetActive calls made elsewhere are seen.
+        isActive = !gameObjectToToggle.activeSelf;
 
         gameObjectToToggle.SetActive(isActive);
 

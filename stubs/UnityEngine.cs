@@ -105,6 +105,11 @@ namespace UnityEngine {
             return c;
         }
 
+        public void StopCoroutine(Coroutine c) {
+            c.stack.Clear();
+            routines.Remove(c);
+        }
+
         public void StopAllCoroutines() {
             routines.ForEach(c => c.stack.Clear());
             routines.Clear();

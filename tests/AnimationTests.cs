@@ -45,6 +45,10 @@ public class AnimationTests {
         TestScene.Get<RotateAnimationBehaviour>("Canvas/Loader").StopRotation();
         Host.Wait(1f);
         Assert.Equal(-180, icon.localEulerAngles.z, 0);
+        icon.parent.gameObject.SetActive(false);
+        icon.parent.gameObject.SetActive(true);
+        Host.Wait(0.6f);
+        Assert.NotEqual(-180, icon.localEulerAngles.z, 0);
     }
 
     [Fact]

@@ -97,11 +97,15 @@ public class CoreTests {
 
     [Fact]
     public void FreeCoinsIndicatorShowsAtZero() {
+        int zeros = 0;
+        TestScene.Get<TimerBehaviour>("Canvas/FreeCoins").OnTimerReachedZero += () => zeros++;
+        TestScene.Get<ToyCoinsPrizeNotificationController>("Canvas/FreeCoins").Init();
         Host.Wait(0.1f);
         Assert.Equal("00:00:01", TestScene.Get<Text>("Canvas/FreeCoins/Countdown").text);
         Assert.False(Host.Find("Canvas/FreeCoins/Prize").activeSelf);
         Host.Wait(1.5f);
         Assert.True(Host.Find("Canvas/FreeCoins/Prize").activeSelf);
+        Assert.Equal(1, zeros);
         TestScene.Get<ToyCoinsPrizeNotificationController>("Canvas/FreeCoins").HideIndicator();
         Assert.False(Host.Find("Canvas/FreeCoins/Prize").activeSelf);
     }

@@ -108,4 +108,15 @@ public class WorldTests {
         Assert.False(boosts.IsVisible());
         Assert.False(PlayerManager.Instance.HasEnoughCurrency("BOOST_TIME", 3));
     }
+
+    [Fact]
+    public void ABoostAlreadyUnlockedLetsTheNextOneShow() {
+        TestScene.Load(Player.Replace("\"collectedToys\"", "\"unlockables\":[\"BOOST_TIME\"],\"collectedToys\""));
+        PlayerManager.Instance.CollectToy("TOY_3");
+        PlayerManager.Instance.CollectToy("TOY_4");
+        TestScene.Popup("PopupCollectEgg").ShowPopup();
+        TestScene.Popup("PopupCollectEgg").HidePopup();
+        Host.Wait(0.3f);
+        Assert.Equal("Warm nest", TestScene.Get<Text>("PopupManager/PopupUnlockedBoosts/Title").text);
+    }
 }
