@@ -30,7 +30,6 @@ public class ItemController : MonoBehaviour {
         slot.boosts.Add(boost.id);
         slot.hatchEnd = DateTime.Now.AddTicks((slot.hatchEnd - DateTime.Now).Ticks / 2);
         PlayerManager.Instance.GiveInGameCurrency(boost.currencyName, -1, 0);
-        timerBehaviour.StopTimer();
         timerBehaviour.StartCountdown(slot.hatchEnd, eggInstance.eggTimeDefinition.time);
         ApplyBoostAnimations(eggInstance.slotIndex);
     }
