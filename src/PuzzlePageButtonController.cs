@@ -9,12 +9,12 @@ public class PuzzlePageButtonController : PageButtonController
     /// </summary>
     private IEnumerator Start()
     {
-        while (!Singleton<InitializationManager>.Instance.IsReady())
+        while (!InitializationManager.Instance.IsReady())
         {
             yield return null;
         }
-        Singleton<PlayerManager>.Instance.OnNewPuzzlePieceGranted += PlayerManager_Instance_OnNewPuzzlePieceGranted;
-        Singleton<PlayerManager>.Instance.OnPuzzlePieceMarkedAsSeen += PlayerManager_Instance_OnPuzzlePieceMarkedAsSeen;
+        PlayerManager.Instance.OnNewPuzzlePieceGranted += PlayerManager_Instance_OnNewPuzzlePieceGranted;
+        PlayerManager.Instance.OnPuzzlePieceMarkedAsSeen += PlayerManager_Instance_OnPuzzlePieceMarkedAsSeen;
     }
 
     /// <summary>
@@ -23,7 +23,7 @@ public class PuzzlePageButtonController : PageButtonController
     /// </summary>
     private void PlayerManager_Instance_OnPuzzlePieceMarkedAsSeen(string puzzleId, int index)
     {
-        if (!Singleton<PlayerManager>.Instance.AreAnyUnseenPuzzlePieceInPuzzle(puzzleId))
+        if (!PlayerManager.Instance.AreAnyUnseenPuzzlePieceInPuzzle(puzzleId))
         {
             HideNewContent();
         }
@@ -45,10 +45,10 @@ public class PuzzlePageButtonController : PageButtonController
     {
         // The manager can be destroyed before this button at teardown, so unsubscribing is skipped
         // when it is gone.
-        if(Singleton<PlayerManager>.Instance != null)
+        if(PlayerManager.Instance != null)
         {
-            Singleton<PlayerManager>.Instance.OnNewPuzzlePieceGranted -= PlayerManager_Instance_OnNewPuzzlePieceGranted;
-            Singleton<PlayerManager>.Instance.OnPuzzlePieceMarkedAsSeen -= PlayerManager_Instance_OnPuzzlePieceMarkedAsSeen;
+            PlayerManager.Instance.OnNewPuzzlePieceGranted -= PlayerManager_Instance_OnNewPuzzlePieceGranted;
+            PlayerManager.Instance.OnPuzzlePieceMarkedAsSeen -= PlayerManager_Instance_OnPuzzlePieceMarkedAsSeen;
         }
     }
 }

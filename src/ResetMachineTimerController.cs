@@ -33,7 +33,7 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
 
     private IEnumerator Start()
     {
-        while (!Singleton<InitializationManager>.Instance.IsReady())
+        while (!InitializationManager.Instance.IsReady())
         {
             yield return null;
         }
@@ -50,8 +50,8 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
 
     private void CalculateResetTime()
     {
-        string machineId = Singleton<PlayerManager>.Instance.GetCurrentMachine();
-        DateTime limitDateTime = Singleton<PlayerManager>.Instance.GetTImeToResetMachine(machineId);
+        string machineId = PlayerManager.Instance.GetCurrentMachine();
+        DateTime limitDateTime = PlayerManager.Instance.GetTImeToResetMachine(machineId);
 
         // A reset time that has already passed, for example after the app was closed, resets
         // straight away instead of starting a countdown.
@@ -73,7 +73,7 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
     /// </summary>
     IEnumerator ShowResetingMessage(Action onFinish)
     {
-        timerBehaviour.SetTimerText(Singleton<LocalizationManager>.Instance.GetLocalizationText("main_scene_reset_machine_resetting_message"));
+        timerBehaviour.SetTimerText(LocalizationManager.Instance.GetLocalizationText("main_scene_reset_machine_resetting_message"));
 
         foreach (Button button in resetButtons)
         {
@@ -112,7 +112,7 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
 
         // The reset request is an entity flag that the Entitas systems pick up.
         Contexts.sharedInstance.game.CreateEntity().IsResetContent(true);
-        Singleton<PlayerManager>.Instance.AddMachineResets();
+        PlayerManager.Instance.AddMachineResets();
 
         StartCoroutine(ShowResetingMessage(() => {
             executeOnFinish?.Invoke();
@@ -146,13 +146,13 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
             noMoreContentAnimator.enabled = true;
 
             // This counts once for every moving phase that finds the machine empty.
-            Singleton<PlayerManager>.Instance.IncreaseDailyTaskWithType("CLEAR_MACHINE", 1);
+            PlayerManager.Instance.IncreaseDailyTaskWithType("CLEAR_MACHINE", 1);
         }
 
-        bool showArrow = Singleton<PlayerManager>.Instance.IsTutorialReadyForMachineCleaned();
+        bool showArrow = PlayerManager.Instance.IsTutorialReadyForMachineCleaned();
         if(items != null && items.Count == 1)
         {
-            Util.ClawbertSpeak(Singleton<LocalizationManager>.Instance.GetLocalizationText("tutorial_reset_machine_before_cleaning_content"), 11);
+            Util.ClawbertSpeak(LocalizationManager.Instance.GetLocalizationText("tutorial_reset_machine_before_cleaning_content"), 11);
         }
         ShowHideTutorialArrow(showArrow);
     }

@@ -13,21 +13,21 @@ public class StaticAdButtonController : MonoBehaviour
 
     private IEnumerator Start()
     {
-        while (!Singleton<InitializationManager>.Instance.IsReady())
+        while (!InitializationManager.Instance.IsReady())
         {
             yield return null;
         }
         // The confirm popup is fetched after initialization, because the PopupManager must be
         // ready first.
-        pcawc = Singleton<PopupManager>.Instance.GetPopup("PopupConfirmAdWatch").GetComponent<PopupConfirmAdWatchController>();
+        pcawc = PopupManager.Instance.GetPopup("PopupConfirmAdWatch").GetComponent<PopupConfirmAdWatchController>();
 
         Init();
     }
 
     public void Init()
     {
-        Singleton<EggManager>.Instance.hasNextFreeSlot -= ShowAdButton;
-        Singleton<EggManager>.Instance.hasNextFreeSlot += ShowAdButton;
+        EggManager.Instance.hasNextFreeSlot -= ShowAdButton;
+        EggManager.Instance.hasNextFreeSlot += ShowAdButton;
 
         // This is not removed before adding, so each Init call adds one more subscription.
         pcawc.OnFinishConfirmedAdWatch += InitCheck;
@@ -53,10 +53,10 @@ public class StaticAdButtonController : MonoBehaviour
         while (!adsAreReady)
         {
             yield return new WaitForSeconds(5);
-            adsAreReady = Singleton<AdManager>.Instance.IsReady();
+            adsAreReady = AdManager.Instance.IsReady();
 
             // The button only shows when there is a free slot; otherwise it stays hidden.
-            if (adsAreReady && !string.IsNullOrEmpty(Singleton<PlayerManager>.Instance.GetFreeSlot()))
+            if (adsAreReady && !string.IsNullOrEmpty(PlayerManager.Instance.GetFreeSlot()))
             {
                 ShowAdButton();
             }
@@ -84,11 +84,11 @@ public class StaticAdButtonController : MonoBehaviour
     private void ShowAdButton()
     {
         // The button is never shown before the tutorial is done.
-        if (!Singleton<PlayerManager>.Instance.IsTutorialDone()) return;
+        if (!PlayerManager.Instance.IsTutorialDone()) return;
 
         if (coinsAmount != null)
         {
-            coinsAmount.text = Singleton<AdCoinsManager>.Instance.GetCoinsAmountPerToysOwned().ToString();
+            coinsAmount.text = AdCoinsManager.Instance.GetCoinsAmountPerToysOwned().ToString();
         }
 
         buttonContainer.SetActive(true);
@@ -103,6 +103,6 @@ public class StaticAdButtonController : MonoBehaviour
 
     public void OnStaticAdButtonTap()
     {
-        watchAdBehaviour.OpenConfirmationPopup(Singleton<AdCoinsManager>.Instance.GetCoinsAmountPerToysOwned());
+        watchAdBehaviour.OpenConfirmationPopup(AdCoinsManager.Instance.GetCoinsAmountPerToysOwned());
     }
 }

@@ -12,7 +12,7 @@ public class ToggleChildGameObjectBySceneBehaviour : ToggleChildGameObjectBehavi
     {
         // Waits out the scene transition so the active scene name belongs to the scene being
         // entered.
-        while (Singleton<TransitionSceneManager>.Instance.isTransitioning)
+        while (TransitionSceneManager.Instance.isTransitioning)
         {
             yield return null;
         }

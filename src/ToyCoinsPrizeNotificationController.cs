@@ -9,7 +9,7 @@ public class ToyCoinsPrizeNotificationController : MonoBehaviour
 
     private IEnumerator Start()
     {
-        while(!Singleton<InitializationManager>.Instance.IsReady())
+        while(!InitializationManager.Instance.IsReady())
         {
             yield return null;
         }
@@ -28,7 +28,7 @@ public class ToyCoinsPrizeNotificationController : MonoBehaviour
             tb.OnTimerReachedZero -= TimerFinished;
             tb.OnTimerReachedZero += TimerFinished;
 
-            DateTime next = Singleton<PlayerManager>.Instance.GetNextTimerWihtFreeCoins();
+            DateTime next = PlayerManager.Instance.GetNextTimerWihtFreeCoins();
 
             // MinValue and MaxValue mean no next free-coin time, so no countdown starts.
             if(next != DateTime.MaxValue && next != DateTime.MinValue)
