@@ -3,5 +3,5 @@
 /// </summary>
 public class AdCoinsManager : Singleton<AdCoinsManager> {
     public int GetCoinsAmountPerToysOwned() =>
-        int.Parse(Config.GetConfig("ad_coins_base").value) + PlayerManager.Instance.GetcollectedToys().Count * int.Parse(Config.GetConfig("ad_coins_per_toy").value);
+        int.Parse(Config.GetConfig("ad_coins_base").value) + PlayerManager.Instance.GetCollectedToys().Count * int.Parse(Config.GetConfig("ad_coins_per_toy").value);
 }

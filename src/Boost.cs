@@ -10,5 +10,5 @@ public class Boost {
 
     public static List<Boost> GetAllBoosts() => DAO.Instance.data.Boosts;
 
-    public static List<Boost> GetBoostForAmountOfToys() => GetAllBoosts().FindAll(boost => boost.toysNeeded <= PlayerManager.Instance.GetcollectedToys().Count);
+    public static List<Boost> GetBoostForAmountOfToys() => GetAllBoosts().FindAll(boost => boost.toysNeeded <= PlayerManager.Instance.GetCollectedToys().Count);
 }

@@ -15,7 +15,7 @@ public class BoostController : MonoBehaviour {
     public void OnBoostTap() {
         if (eggInstance == null || !GetComponent<Button>().enabled) return;
         PopupSpeedUpEggHatchingController popup = PopupManager.Instance.GetPopup("PopupSpeedUpEggHatching").GetComponent<PopupSpeedUpEggHatchingController>();
-        popup.Applyboost(Boost.GetAllBoosts().Find(boost => boost.id == boostName));
+        popup.ApplyBoost(Boost.GetAllBoosts().Find(boost => boost.id == boostName));
         popup.CheckBoostButtons();
     }
 }

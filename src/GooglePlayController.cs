@@ -16,7 +16,7 @@ public class GooglePlayController : MonoBehaviour {
             string saved = PlayGamesPlatform.Instance.ReadSavedGame();
             PlayerData cloud = saved != "" ? JsonUtility.FromJson<PlayerData>(saved) : null;
             if (cloud == null || JsonUtility.ToJson(cloud) == JsonUtility.ToJson(PlayerManager.Instance.player)) {
-                ContinueWihtCheckForProgress();
+                ContinueWithCheckForProgress();
                 return;
             }
             PopupOnlineSavedData popup = PopupManager.Instance.GetPopup("PopupOnlineSavedData").GetComponent<PopupOnlineSavedData>();
@@ -25,5 +25,5 @@ public class GooglePlayController : MonoBehaviour {
         });
     }
 
-    public void ContinueWihtCheckForProgress() => PlayGamesPlatform.Instance.WriteSavedGame(JsonUtility.ToJson(PlayerManager.Instance.player));
+    public void ContinueWithCheckForProgress() => PlayGamesPlatform.Instance.WriteSavedGame(JsonUtility.ToJson(PlayerManager.Instance.player));
 }

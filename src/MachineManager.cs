@@ -10,7 +10,7 @@ public class MachineManager : Singleton<MachineManager> {
 
     public void ReportUnlockProgress() {
         foreach (Machine machine in DAO.Instance.data.Machines.FindAll(m => !PlayerManager.Instance.IsMachineUnlocked(m.id))) {
-            OnMachineUnlockProgress?.Invoke(machine.id, PlayerManager.Instance.GetcollectedToys().Count, machine.toysToUnlockAmount);
+            OnMachineUnlockProgress?.Invoke(machine.id, PlayerManager.Instance.GetCollectedToys().Count, machine.toysToUnlockAmount);
         }
     }
 }

@@ -49,7 +49,7 @@ public class PlayerManager : Singleton<PlayerManager> {
     /// <summary>
     /// The machine's next reset; one interval ahead when it has none yet.
     /// </summary>
-    public DateTime GetTImeToResetMachine(string machineId) {
+    public DateTime GetTimeToResetMachine(string machineId) {
         if (!player.machineResetTimes.ContainsKey(machineId)) SetNextReset(machineId);
         return player.machineResetTimes[machineId];
     }
@@ -69,11 +69,11 @@ public class PlayerManager : Singleton<PlayerManager> {
         SavePlayer();
     }
 
-    public DateTime GetNextTimerWihtFreeCoins() => player.nextFreeCoins;
+    public DateTime GetNextTimerWithFreeCoins() => player.nextFreeCoins;
 
-    public List<string> GetcollectedToys() => player.collectedToys;
+    public List<string> GetCollectedToys() => player.collectedToys;
 
-    public List<string> GetcollectedToys(string machineId) => player.collectedToys.FindAll(toy => ContentData.GetMachineForContent(toy)?.id == machineId);
+    public List<string> GetCollectedToys(string machineId) => player.collectedToys.FindAll(toy => ContentData.GetMachineForContent(toy)?.id == machineId);
 
     public string GetCurrentMachine() => player.currentMachine;
 

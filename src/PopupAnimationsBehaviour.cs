@@ -44,6 +44,6 @@ public class PopupAnimationsBehaviour : MonoBehaviour
     private void DeactivatePopup(PopupBaseController pbc)
     {
         gameObject.SetActive(false);
-        pbc.CallHideCallbcack();
+        pbc.CallHideCallback();
     }
 }

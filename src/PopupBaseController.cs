@@ -32,9 +32,9 @@ public class PopupBaseController : MonoBehaviour {
             pab.Hide(this);
         } else {
             gameObject.SetActive(false);
-            CallHideCallbcack();
+            CallHideCallback();
         }
     }
 
-    public void CallHideCallbcack() => OnPopupToggling?.Invoke(false, gameObject);
+    public void CallHideCallback() => OnPopupToggling?.Invoke(false, gameObject);
 }

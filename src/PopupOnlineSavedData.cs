@@ -20,11 +20,11 @@ public class PopupOnlineSavedData : PopupBaseController {
         this.gpc = gpc;
         this.pd = pd;
         // First number is the cloud save's toy count, second the local one.
-        text.text = string.Format(LocalizationManager.Instance.GetLocalizationText("splash_popupConflictingData_popup_text"), pd.collectedToys.Count, PlayerManager.Instance.GetcollectedToys().Count);
+        text.text = string.Format(LocalizationManager.Instance.GetLocalizationText("splash_popupConflictingData_popup_text"), pd.collectedToys.Count, PlayerManager.Instance.GetCollectedToys().Count);
     }
 
     public void LocalButton() {
-        gpc.ContinueWihtCheckForProgress();
+        gpc.ContinueWithCheckForProgress();
         HidePopup();
     }
 

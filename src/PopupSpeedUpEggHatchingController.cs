@@ -119,7 +119,7 @@ public class PopupSpeedUpEggHatchingController : PopupBaseController {
     /// </summary>
     private int GetCoinCost() {
         Machine machine = ContentData.GetMachineForContent(eggInstance.eggDefinition.id);
-        return EggTime.GetCoinCost(PlayerManager.Instance.GetcollectedToys(machine.id).Count,
+        return EggTime.GetCoinCost(PlayerManager.Instance.GetCollectedToys(machine.id).Count,
                                    eggInstance.eggDefinition.rarity,
                                    PlayerManager.Instance.PercentageTimeLeft(itemController.sbc.slotIndex, eggInstance.eggTimeDefinition.time),
                                    machine.id);
@@ -130,7 +130,7 @@ public class PopupSpeedUpEggHatchingController : PopupBaseController {
 
     public void OnOpenWithCoinsTap() {
         Machine machine         = ContentData.GetMachineForContent(eggInstance.eggDefinition.id);
-        int coins = EggTime.GetCoinCost(PlayerManager.Instance.GetcollectedToys(machine.id).Count,
+        int coins = EggTime.GetCoinCost(PlayerManager.Instance.GetCollectedToys(machine.id).Count,
                                                                         eggInstance.eggDefinition.rarity,
                                                                         PlayerManager.Instance.PercentageTimeLeft(itemController.sbc.slotIndex, eggInstance.eggTimeDefinition.time),
                                                                         machine.id);
@@ -199,7 +199,7 @@ public class PopupSpeedUpEggHatchingController : PopupBaseController {
     /// A boost changes the remaining time, so the cost is recomputed and the preview egg rebuilt to
     /// show the boost effect; nothing happens in the slot-only variant.
     /// </summary>
-    public void Applyboost(Boost boost) {
+    public void ApplyBoost(Boost boost) {
         if (itemController != null) {
             itemController.ApplyBoost(boost);
             int coinCost = GetCoinCost();

@@ -39,7 +39,7 @@ public class PuzzleButtonController : MonoBehaviour {
     }
 
     private void CheckPuzzleButtonState() {
-        var collectedToysAmount = PlayerManager.Instance.GetcollectedToys().Count;
+        var collectedToysAmount = PlayerManager.Instance.GetCollectedToys().Count;
         if (collectedToysAmount >= amountOfToys) {
             enabled.SetActive(true);
             disabled.SetActive(false);
@@ -52,7 +52,7 @@ public class PuzzleButtonController : MonoBehaviour {
     }
 
     public void OpenPopup() {
-        var collectedToysAmount = PlayerManager.Instance.GetcollectedToys().Count;
+        var collectedToysAmount = PlayerManager.Instance.GetCollectedToys().Count;
         // Checked again here because the button may be clicked before its state is refreshed.
         if (collectedToysAmount < amountOfToys) {
             return;

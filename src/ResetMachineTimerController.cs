@@ -26,7 +26,7 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
 
     [SerializeField] private LocalizeMe TimerLabel;
 
-    private const float resetingMessageWaitingTime = 3.5f;
+    private const float resettingMessageWaitingTime = 3.5f;
     private bool isResetting = false;
 
     private Entity listener;
@@ -51,7 +51,7 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
     private void CalculateResetTime()
     {
         string machineId = PlayerManager.Instance.GetCurrentMachine();
-        DateTime limitDateTime = PlayerManager.Instance.GetTImeToResetMachine(machineId);
+        DateTime limitDateTime = PlayerManager.Instance.GetTimeToResetMachine(machineId);
 
         // A reset time that has already passed, for example after the app was closed, resets
         // straight away instead of starting a countdown.
@@ -71,7 +71,7 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
     /// Reset buttons stay disabled while the message shows, so a second reset cannot start during
     /// those 3.5 seconds.
     /// </summary>
-    IEnumerator ShowResetingMessage(Action onFinish)
+    IEnumerator ShowResettingMessage(Action onFinish)
     {
         timerBehaviour.SetTimerText(LocalizationManager.Instance.GetLocalizationText("main_scene_reset_machine_resetting_message"));
 
@@ -79,7 +79,7 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
         {
             button.enabled = false;
         }
-        yield return new WaitForSeconds(resetingMessageWaitingTime);
+        yield return new WaitForSeconds(resettingMessageWaitingTime);
         foreach (Button button in resetButtons)
         {
             button.enabled = true;
@@ -114,7 +114,7 @@ public class ResetMachineTimerController : MonoBehaviour, IMovingPhaseListener
         Contexts.sharedInstance.game.CreateEntity().IsResetContent(true);
         PlayerManager.Instance.AddMachineResets();
 
-        StartCoroutine(ShowResetingMessage(() => {
+        StartCoroutine(ShowResettingMessage(() => {
             executeOnFinish?.Invoke();
             // The new countdown starts only after the message, so the resetting text is not
             // overwritten straight away.

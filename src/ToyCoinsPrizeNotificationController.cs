@@ -28,7 +28,7 @@ public class ToyCoinsPrizeNotificationController : MonoBehaviour
             tb.OnTimerReachedZero -= TimerFinished;
             tb.OnTimerReachedZero += TimerFinished;
 
-            DateTime next = PlayerManager.Instance.GetNextTimerWihtFreeCoins();
+            DateTime next = PlayerManager.Instance.GetNextTimerWithFreeCoins();
 
             // MinValue and MaxValue mean no next free-coin time, so no countdown starts.
             if(next != DateTime.MaxValue && next != DateTime.MinValue)

@@ -22,9 +22,9 @@ public class CloudSaveTests {
         Assert.Equal(2, JsonUtility.FromJson<PlayerData>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "cloud.json"))).collectedToys.Count);
         popup = LoadWithCloudSave();
         popup.OnlineButton();
-        Assert.Equal(5, PlayerManager.Instance.GetcollectedToys().Count);
+        Assert.Equal(5, PlayerManager.Instance.GetCollectedToys().Count);
         PlayerManager.Instance.LoadPlayer();
-        Assert.Equal(5, PlayerManager.Instance.GetcollectedToys().Count);
+        Assert.Equal(5, PlayerManager.Instance.GetCollectedToys().Count);
         Assert.True(TestScene.Popup("PopupConflictingDataOnSaveConfirm").IsVisible());
     }
 

@@ -112,7 +112,7 @@ public class CoreTests {
 
     [Fact]
     public void SaveIsReadBackAndGemsAreNotSpentWhenShort() {
-        Assert.Equal(new[] { "TOY_1" }, PlayerManager.Instance.GetcollectedToys());
+        Assert.Equal(new[] { "TOY_1" }, PlayerManager.Instance.GetCollectedToys());
         Assert.False(PlayerManager.Instance.SpendGems(6));
         PlayerManager.Instance.GiveInGameCurrency("COIN", 50, 6);
         Assert.Equal(0, PlayerManager.Instance.GetCoins());

@@ -27,7 +27,7 @@ public class HatchingTests {
         Assert.True(Popup.IsVisible());
         Assert.False(Host.Find("PopupManager/PopupSpeedUpEggHatching/Pay").activeSelf);
         Assert.True(Host.Find("PopupManager/PopupSpeedUpEggHatching/BoostButtons").activeSelf);
-        Popup.Applyboost(Boost.GetAllBoosts()[0]);
+        Popup.ApplyBoost(Boost.GetAllBoosts()[0]);
     }
 
     [Fact]
