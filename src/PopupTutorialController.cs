@@ -13,8 +13,8 @@ public class PopupTutorialController : PopupBaseController {
             // when the story popup closes.
             if (PlayerManager.Instance.GetTutorialStep() >= 0 && PlayerManager.Instance.GetTutorialStep() < 3) {
                 //generate an egg
-                Egg testEgg = DAO.Instance.data.Items.Egg.FirstOrDefault(x => x.id == "EGG_TUTORIAL");
-                ItemsHelper.CreateEgg(testEgg, Entitas.Contexts.sharedInstance.game);
+                Egg tutorialEgg = DAO.Instance.data.Items.Egg.FirstOrDefault(x => x.id == "EGG_TUTORIAL");
+                ItemsHelper.CreateEgg(tutorialEgg, Entitas.Contexts.sharedInstance.game);
             }
             AnalyticsManager.Instance.TutorialSteps("TUTORIAL_STORY_POPUP_CLOSE");
             Util.ClawbertSpeak(LocalizationManager.Instance.GetLocalizationText("tutorial_clawbert_look_an_egg"), 6f);

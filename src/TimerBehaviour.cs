@@ -188,7 +188,7 @@ public class TimerBehaviour : MonoBehaviour
                 SetTimerFilling(filling);
             }
 
-            this.SetTimerText(Util.FormatTime(this.remainingTimeSpan).ToString());
+            this.SetTimerText(Util.FormatTime(this.remainingTimeSpan));
             // A half-second tick keeps the shown seconds no more than half a second behind.
             yield return new WaitForSeconds(0.5f);
         }
